@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// のびパンサブオブジェクト
+/// </summary>
+public class NobiPanSub : BaseColoPan {
+
+	/// <summary>
+	/// Segment of a stretched piece; physics goes to the grandparent root.
+	/// </summary>
+	private GameObject _parentObject;
+	public GameObject parentObject
+	{
+		get {
+			if (this._parentObject == null)
+			{
+				// Assumes two levels of nesting between this object and the root.
+				this._parentObject = this.transform.parent.parent.gameObject;
+			}
+			return this._parentObject;
+		}
+	}
+
+	public override Rigidbody2D GetRigidBody2D()
+	{
+		return this.parentObject.rigidbody2D;
+	}
+	public override BaseColoGameObject GetGameObject()
+	{
+		return this.parentObject.GetComponent<BaseColoGameObject>();
+	}
+}

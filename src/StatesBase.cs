@@ -1,0 +1,11 @@
+/// <summary>
+/// Each screen state gives the name of the background music to play.
+/// </summary>
+public abstract class StatesBase
+{
+    /// <summary>
+    /// Not read by any of the states that are shown.
+    /// </summary>
+    protected string uses;
+    public abstract string BGMName { get; }
+}
