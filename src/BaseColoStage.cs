@@ -28,7 +28,7 @@ public class BaseColoStage : MonoBehaviour {
 	// 下壁が生成されるか
 	public bool bottomWall = true;
 	
-    public GameController controller;
+    public ColoGame controller;
     public string stageName;
 
 	// 3つ星の境目

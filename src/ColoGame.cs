@@ -44,6 +44,10 @@ public class ColoGame : BaseColoGame {
 
 	private string currentStage = "Stage1";
 
+	public ColoPanGenerator generator;
+	public ClearTimeCounter clearTimeCounter;
+	private Vector3 nobiPanStart;
+
 	// Use this for initialization
 	void Start () {
 		// MadLevel arguments carry the stage id; empty arguments keep the default "Stage1".
@@ -106,6 +110,7 @@ public class ColoGame : BaseColoGame {
 		// The prefab must sit under Resources/ColoGame/Stages and carry a ColoStage component, or
 		// the next line throws.
 		GameObject stage = Instantiate(Resources.Load<GameObject>("ColoGame/Stages/" + stageName)) as GameObject;
+		stage.GetComponent<ColoStage>().controller = this;
 		stage.GetComponent<ColoStage>().onStageClear += () =>
 		{
 			ClearGame();
@@ -382,6 +387,61 @@ public class ColoGame : BaseColoGame {
 		{
 			return 1;
 		}
+	}
+
+	/// 長押しでマルパンになる時間
+	public float MIN_MARUPAN_TIME { get { return 0.5f; } }
+	/// マルパンのカーソルが最大になる時間
+	public float MAX_MARUPAN_TIME { get { return 1.5f; } }
+
+	public void CreateColoPan(Vector3 position, System.Collections.Generic.List<Vector3> touches, float touchTime)
+	{
+		ArrayList points = new ArrayList(touches);
+		if (points.Count == 0)
+		{
+			points.Add(position);
+		}
+		CreateKoropan(position, points, touchTime);
+	}
+
+	/// <summary>
+	/// 描いている途中のノビパン: 始点にしっぽ、以降は線分ごとに胴をTrailAreaへ置く
+	/// </summary>
+	public void CreateNobiPanTail(Vector3 position, Vector3 topVector, float angle, bool isFlip)
+	{
+		nobiPanStart = position;
+		CreateNobiPanPart(this.longKoropan3, position, angle, isFlip);
+	}
+
+	public void CreateNobiPanBody(Vector3 topVector, Vector3 cursorVector, float angle, bool isFlip)
+	{
+		GameObject part = CreateNobiPanPart(this.longKoropan2, nobiPanStart + Vector3.Lerp(topVector, cursorVector, 0.5f), angle, isFlip);
+		float height = Vector3.Distance(canvas.transform.InverseTransformPoint(cursorVector), canvas.transform.InverseTransformPoint(topVector));
+		RectTransform rect = part.GetComponent<RectTransform>();
+		rect.sizeDelta = new Vector2(height * 1.1f, rect.sizeDelta.y);
+	}
+
+	private GameObject CreateNobiPanPart(GameObject prefab, Vector3 position, float angle, bool isFlip)
+	{
+		GameObject part = (GameObject)Instantiate(prefab);
+		part.transform.Rotate(Vector3.forward, angle);
+		// 表示だけなので物理は外す
+		Destroy(part.GetComponent<Rigidbody2D>());
+		Destroy(part.GetComponent<Collider2D>());
+		part.transform.parent = generator.TrailArea.transform;
+		part.transform.position = position;
+		part.transform.localScale = new Vector3(isFlip ? -1f : 1f, 1f, 1f);
+		return part;
+	}
+
+	public void UpdateCountView(float count)
+	{
+		clearTimeCounter.UpdateCountView(count);
+	}
+
+	public void HideCountView()
+	{
+		clearTimeCounter.Hide();
 	}
 
 }

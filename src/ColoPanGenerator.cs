@@ -33,7 +33,7 @@ public class ColoPanGenerator : BaseColoPanGenerator {
 
   public GameObject maruPanEffect;
 
-  public GameController game;
+  public ColoGame game;
 
   public enum DrawingMode {
     WAIT,

@@ -32,7 +32,7 @@ public class Config {
             dict = new Dictionary<string, Dictionary<string, string>>() {
             { 
                 "Url", new Dictionary<string, string>() {
-                    { "Api", string.Format("{0}://colopan.sns.example/", PROTCOL) },
+                    { "Api", System.Environment.GetEnvironmentVariable("GAME_API_URL") ?? string.Format("{0}://colopan.sns.example/", PROTCOL) },
                     { "Web", string.Format("{0}://colopan.sns.example/", PROTCOL)},
                     { "Funds", string.Format("{0}://colopan.sns.example/funds", PROTCOL)},
                     { "Policy", string.Format("{0}://colopan.sns.example/policy", PROTCOL)},

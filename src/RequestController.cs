@@ -183,12 +183,12 @@ public class RequestController : MonoBehaviour
         result = connector.result;
         apiResult = ResultParam(connector.result);
 
-        // Throws if the response has no "failed" key or it is not an integer; only Alright counts
+        // Throws if the response has no "failed" key or it is not an integer; only Success counts
         // as success.
         Api.FailedCode failed = (Api.FailedCode)int.Parse(apiResult["failed"].ToString());
         switch (failed)
         {
-            case Api.FailedCode.Alright:
+            case Api.FailedCode.Success:
                 error = false;
                 break;
             default:

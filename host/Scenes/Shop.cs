@@ -1,0 +1,10 @@
+// The Shop scene.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Shop()
+	{
+		UIRoot();
+	}
+}

@@ -1,0 +1,2 @@
+// ガチャ終了時に引いたキャラクタIDを渡す
+public delegate void GachaEndEvent(int characterId);

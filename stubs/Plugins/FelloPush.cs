@@ -1,0 +1,75 @@
+// Stand-in for the Fello push/message SDK (FelloPush, Message, CallbackParams): records local notifications and keeps a message store.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FelloPush : MonoBehaviour
+{
+	public class Notification
+	{
+		public string message;
+		public DateTime date;
+	}
+
+	public bool notificationsEnabled;
+	public readonly Dictionary<string, Notification> notifications = new Dictionary<string, Notification>();
+	readonly List<Message> messages = new List<Message>();
+
+	public void SetNotificationsEnabled(bool enabled)
+	{
+		notificationsEnabled = enabled;
+		Debug.Log("FelloPush notifications enabled: " + enabled);
+	}
+
+	public void ScheduleLocalNotification(string message, DateTime date, string tag)
+	{
+		notifications[tag] = new Notification { message = message, date = date };
+		Debug.Log("FelloPush schedule " + tag + " at " + date + ": " + message);
+	}
+
+	public void CancelLocalNotification(string tag)
+	{
+		notifications.Remove(tag);
+		Debug.Log("FelloPush cancel " + tag);
+	}
+
+	// No remote service here: the store holds what StoreMessages put in it.
+	public void UpdateMessages() { Debug.Log("FelloPush UpdateMessages"); }
+
+	// What the push service calls to fill the store; a message with a known id replaces the old one.
+	public void StoreMessages(IEnumerable<Message> received)
+	{
+		foreach (Message m in received) {
+			messages.RemoveAll(x => x.message_id == m.message_id);
+			messages.Add(m);
+		}
+	}
+
+	public IList<Message> GetStoredMessages() { return new List<Message>(messages); }
+
+	public int GetUnreadMessageCount() { return messages.FindAll(m => m.read != 1).Count; }
+
+	public Message GetMessage(string messageId) { return messages.Find(m => m.message_id == messageId); }
+
+	public void MarkMessagesRead(List<string> messageIds)
+	{
+		foreach (Message m in messages) {
+			if (messageIds.Contains(m.message_id)) m.read = 1;
+		}
+	}
+}
+
+public class Message
+{
+	public string message_id;
+	public string title;
+	public string url;
+	public string extra;
+	public long delivered_at;
+	public int read;
+}
+
+public class CallbackParams
+{
+	public string id;
+}
