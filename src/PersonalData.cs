@@ -210,6 +210,9 @@ public class PersonalData {
 	#region Settings
 	public void SwitchConfigSoundIsEnable() {
 		playData.configSoundIsEnable = !playData.configSoundIsEnable;
+		var audio = SingletonMonoBehaviour<AudioManager>.Instance;
+		audio.isSEEnable = audio.isBGMEnable = playData.configSoundIsEnable;
+		audio.SetUpSoundIsEnable();
 	}
 
 	public void SwitchConfigNotificationIsEnable() {

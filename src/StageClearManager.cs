@@ -37,7 +37,7 @@ public class StageClearManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		OpenClearModal (ClearData.instance.StarCount);
 	}
 	
 	// Update is called once per frame

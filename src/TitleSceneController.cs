@@ -18,6 +18,7 @@ public class TitleSceneController : SingletonMonoBehaviour<TitleSceneController>
     }
 
     void Start () {
+        SingletonMonoBehaviour<FelloPushManager>.Instance.UpdateRemindLogin();
         if (PersonalData.playData.ShowStartupInterstitial()) {
             zucksInterstitial.Show("YOUR_ZUCKS_FRAME_ID_TITLE", "ColopanZucksAdInterstitial");
         }

@@ -41,9 +41,10 @@ public static class Utils {
 		}
 	}
 
-	/// エラーモーダルでタイトルとメッセージを出す (既に開いていれば出さない)
+	/// エラーモーダルでタイトルとメッセージを出す (既に開いていればその文面を替える)
 	public static void ShowSubmitDialog(string title, string message) {
-		GameObject modal = SingletonMonoBehaviour<ModalManager>.Instance.Open(Modal.ModalType.Error);
+		ModalManager manager = SingletonMonoBehaviour<ModalManager>.Instance;
+		GameObject modal = manager.GetModal(Modal.GetModalName(Modal.ModalType.Error)) ?? manager.Open(Modal.ModalType.Error);
 		if (modal != null) {
 			modal.GetComponent<ErrorModal>().Initialize(title + "\n" + message);
 		}

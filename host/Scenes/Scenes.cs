@@ -82,9 +82,9 @@ public static partial class Scenes
 	{
 		Obj("GameStateManager", null, typeof(GameStateManager));
 		var audio = Obj("AudioManager").AddComponent<AudioManager>();
-		audio.BGMList = new System.Collections.Generic.List<AudioClip> { new AudioClip("BGM001", 60), new AudioClip("BGM_GameClear001", 10) };
+		audio.BGMList = new System.Collections.Generic.List<AudioClip> { new AudioClip("BGM001", 60) };
 		audio.SEList = new System.Collections.Generic.List<AudioClip>();
-		foreach (var se in new[] { "SE_click", "SE_submit", "SE_cancel", "UIErrorDoubleNoteDownMuffledShort", "8BitRETROJumpGlideUpClassic", "UIBeepDoubleQuickDeepMuffled", "WHOOSHFast01", "UIClickDeep", "8BITRETROFireBlasterDirtyHighEnd", "8BITRETROPowerupSpawnReverseRepeatingFadingZaps" })
+		foreach (var se in new[] { "SE_click", "SE_submit", "SE_cancel", "UIErrorDoubleNoteDownMuffledShort", "8BitRETROJumpGlideUpClassic", "UIBeepDoubleQuickDeepMuffled", "WHOOSHFast01", "UIClickDeep", "8BITRETROFireBlasterDirtyHighEnd", "8BITRETROPowerupSpawnReverseRepeatingFadingZaps", "BGM_GameClear001" })
 			audio.SEList.Add(new AudioClip(se, 0.5f));
 		Obj("Fader", null, typeof(Fader));
 		Obj("LoadLevelManager", null, typeof(LoadLevelManager));
@@ -162,6 +162,8 @@ public static partial class Scenes
 			Button("CloseButton", go, modal, "OnClickClose");
 			Button("PolicyButton", go, modal, "OnClickUserPolicy");
 			Button("InquiryButton", go, modal, "OnClickInquiry");
+			Button("SoundButton", go, PersonalData.Instance.SwitchConfigSoundIsEnable);
+			Button("NotificationButton", go, PersonalData.Instance.SwitchConfigNotificationIsEnable);
 		});
 	}
 }
