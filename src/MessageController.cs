@@ -60,7 +60,7 @@ public class MessageController : MonoBehaviour {
 
 	public void OpenView(int index) {
 		// Index 0 is refused and 3 would go past the last view; only 1 and 2 pass.
-		if (index <= 0 || index > viewStates.Count) {
+		if (index <= 0 || index >= viewStates.Count) {
 			throw new System.ArgumentException("view index out of range", "index");
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Fello push/message SDK (FelloPush, Message, CallbackParams): records local notifications and keeps a message store.
+// Stand-in for the Fello push/message SDK (FelloPush, Message, CallbackParams): keeps and logs the local notifications scheduled (a tag scheduled twice is queued twice) and a message store.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,12 +7,12 @@ public class FelloPush : MonoBehaviour
 {
 	public class Notification
 	{
-		public string message;
+		public string tag, message;
 		public DateTime date;
 	}
 
 	public bool notificationsEnabled;
-	public readonly Dictionary<string, Notification> notifications = new Dictionary<string, Notification>();
+	public readonly List<Notification> notifications = new List<Notification>();
 	readonly List<Message> messages = new List<Message>();
 
 	public void SetNotificationsEnabled(bool enabled)
@@ -23,13 +23,13 @@ public class FelloPush : MonoBehaviour
 
 	public void ScheduleLocalNotification(string message, DateTime date, string tag)
 	{
-		notifications[tag] = new Notification { message = message, date = date };
+		notifications.Add(new Notification { tag = tag, message = message, date = date });
 		Debug.Log("FelloPush schedule " + tag + " at " + date + ": " + message);
 	}
 
 	public void CancelLocalNotification(string tag)
 	{
-		notifications.Remove(tag);
+		notifications.RemoveAll(n => n.tag == tag);
 		Debug.Log("FelloPush cancel " + tag);
 	}
 
