@@ -41,13 +41,9 @@ public static class Utils {
 		}
 	}
 
-	/// エラーモーダルでタイトルとメッセージを出す (既に開いていればその文面を替える)
+	/// 端末のダイアログでタイトルとメッセージを出す (端末はないので記録に残す)
 	public static void ShowSubmitDialog(string title, string message) {
-		ModalManager manager = SingletonMonoBehaviour<ModalManager>.Instance;
-		GameObject modal = manager.GetModal(Modal.GetModalName(Modal.ModalType.Error)) ?? manager.Open(Modal.ModalType.Error);
-		if (modal != null) {
-			modal.GetComponent<ErrorModal>().Initialize(title + "\n" + message);
-		}
+		Debug.Log("Dialog: " + title + "\n" + message);
 	}
 
 	public static Dictionary<string, object> JsonStringToDictionary(string json) {

@@ -17,7 +17,7 @@ public static partial class Scenes
 		shop.itemTemplate = Obj("ShopItem", root, typeof(ShopItem));
 		Label("Label", shop.itemTemplate);
 		shop.itemTemplate.SetActive(false);
-		shop.scrollView = Obj("ScrollView", root, typeof(UIPanel), typeof(UIScrollView), typeof(UIGrid));
+		shop.scrollView = Obj("ScrollView", root, typeof(UIScrollView), typeof(UIGrid));
 
 		Obj("PurchaseSceneController").AddComponent<PurchaseSceneController>().coinLabel = Label("CoinLabel", root);
 		for (int id = 1; id <= 4; id++) {
