@@ -286,7 +286,7 @@ public class CharacterSelectScene : BaseScrollView {
         gachaController.onCompleteDrawEvent = () => {
             Refresh();
         };
-        gachaController.Draw();
+        gachaController.Check();
     }
 
     public void OnClickShop()

@@ -21,7 +21,7 @@ public static partial class Scenes
 		Set(scene, "totalCoinLabel", Label("TotalCoinLabel", board));
 		Set(scene, "characterNameLabel", Label("CharacterNameLabel", root));
 		Set(scene, "descriptionLabel", Label("DescriptionLabel", root));
-		Set(scene, "submitBtn", Button("SubmitButton", root, scene.OnSubmit));
+		Set(scene, "submitBtn", Button("SelectButton", root, scene.OnSubmit)); // apart from the modals' SubmitButton
 		Set(scene, "backBtn", Button("BackButton", root, scene.OnBack));
 		Set(scene, "gachaBtn", Button("GachaButton", board, scene.OnClickDrawGacha));
 		Button("ShopButton", root, scene.OnClickShop);
