@@ -65,6 +65,7 @@ public class AudioManager : SingletonDontDestroyOnLoadMonoBehaviour<AudioManager
 	protected override void Awake()
 	{
 		base.Awake();
+		isSEEnable = isBGMEnable = PersonalData.playData.configSoundIsEnable;
 		// AudioListenerがシーンに存在しなければ強制的に設置する
 		if (FindObjectsOfType(typeof(AudioListener)).All((o) => (o as AudioListener).enabled == false))
 		{

@@ -10,7 +10,7 @@ public class StageSelectTests : GameTest, IDisposable
 
 	// boots to stage select and waits for its first modal or the end of the chain;
 	// without a bonus the last bonus day is today's
-	static void ToStageSelect(bool bonus = false)
+	internal static void ToStageSelect(bool bonus = false)
 	{
 		if (!bonus) PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now);
 		GameHost.Boot();
@@ -54,7 +54,7 @@ public class StageSelectTests : GameTest, IDisposable
 		return panel.Find("Title").gameObject.activeSelf;
 	}
 
-	static void Complete(int from, int to)
+	internal static void Complete(int from, int to)
 	{
 		for (int i = from; i <= to; i++) {
 			MadLevel.LoadLevelByName("Level_" + i);
@@ -82,18 +82,6 @@ public class StageSelectTests : GameTest, IDisposable
 		Assert.Contains("request Api: GetServerTime", Engine.Log);
 		Assert.Null(GameHost.Find("LoginBonusModal"));
 		Assert.Equal(10, PersonalData.playData.freePantama);
-	}
-
-	[Theory]
-	[InlineData("2020-01-05 23:59", "2020-01-06 00:01", 10)]
-	[InlineData("2020-01-05 00:01", "2020-01-05 23:59", 0)]
-	public void LoginBonusCountsCalendarDaysNotHours(string last, string now, int bonus)
-	{
-		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Parse(last));
-		Server.Now = DateTime.Parse(now);
-		ToStageSelect(true);
-		Assert.Equal(bonus, PersonalData.playData.freePantama);
-		Assert.Equal(bonus > 0, GameHost.Find("LoginBonusModal") != null);
 	}
 
 	[Fact]
@@ -164,6 +152,10 @@ public class StageSelectTests : GameTest, IDisposable
 		Assert.Empty(AudioSource.played);
 		Assert.Null(GameHost.Find("SettingsModal"));
 		Assert.True(Drag);
+		Engine.Quit();
+		Forget();
+		GameHost.Boot();
+		Assert.False(SingletonMonoBehaviour<AudioManager>.Instance.isSEEnable);
 	}
 
 	[Theory]
