@@ -237,7 +237,7 @@ public class ColoGame : BaseColoGame {
 				//親の下に線を配置し
 				KoropanPart.transform.parent = result.transform;
 				//中心点に配置
-				KoropanPart.transform.position = middlePosition;
+				KoropanPart.transform.localPosition = canvas.transform.InverseTransformPoint(middlePosition);
 				//線の長さを変更
 				if (i == 0 || i == mousePoints.Count - 2)
 				{
@@ -344,25 +344,38 @@ public class ColoGame : BaseColoGame {
 
 	public void ClearGame()
 	{
+		if (this.stageClearLabel.activeSelf)
+		{
+			return;
+		}
+		ClearData data = ClearData.instance;
+		data.Stage = MadLevelHelper.GetCurrentStage();
+		data.OldStarCount = MadLevelHelper.GetStar();
+		data.StarCount = this.GetStars(coloCount);
+		data.Pantama = ClearReward.GetPantamaCount(data.Stage, data.StarCount, data.OldStarCount);
 		UpdateMadLevelProfile();
+		PersonalData.playData.freePantama += data.Pantama;
+		if (data.Pantama > 0)
+		{
+			MadLevelHelper.UpdateLastReceiveUpdated(data.Stage, System.DateTime.Now);
+		}
+		if (MadLevelHelper.IsClearedArea(MadLevelHelper.GetArea(data.Stage)))
+		{
+			ClearReward.GrantAreaClearedReward(MadLevelHelper.GetArea(data.Stage));
+		}
+		SaveLoad.Save(PersonalData.playData);
 		this.stageClearLabel.SetActive(true);
 	}
 	public void OnClickOk()
 	{
-		MadLevelManager.MadLevel.LoadLevelByName("StageSelect");
+		SingletonMonoBehaviour<LoadLevelManager>.Instance.LoadGameClearScene();
 	}
 
 	private void UpdateMadLevelProfile()
 	{
 		// At least one star is always awarded, so clearing always marks the level completed.
 		int stars = this.GetStars(coloCount);
-		for (int i = 1; i <= stars; i++)
-		{
-			// Stars are stored as booleans star_1..star_N; fewer pieces never removes stars saved
-			// earlier.
-			string starName = "star_" + i;
-			MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, starName, true);
-		}
+		MadLevelHelper.SetStar(stars);
 		var completed = (stars >= 1) ? true : false;
 		if (completed)
 		{

@@ -14,8 +14,7 @@ public class NobiPanSub : BaseColoPan {
 		get {
 			if (this._parentObject == null)
 			{
-				// Assumes two levels of nesting between this object and the root.
-				this._parentObject = this.transform.parent.parent.gameObject;
+				this._parentObject = this.transform.parent.gameObject;
 			}
 			return this._parentObject;
 		}

@@ -98,11 +98,11 @@ namespace UnityEngine
 
 			foreach (var c in comps.ToArray())
 				if (c is MonoBehaviour m && m.on && !m.started && !m.destroyed) { m.started = true; Msg(m, "Start"); }
+			Contacts(); // the physics step comes before Update, as in Unity's frame
 			foreach (var c in comps.ToArray())
 				if (c is MonoBehaviour m && m.started && m.on && !m.destroyed) Msg(m, "Update");
 			foreach (var a in comps.OfType<Animator>().ToArray())
 				if (a.on && a.clipEvent != null && !a.fired && (a.t += dt * a.speed) >= a.clipLength) { a.fired = true; a.go.SendMessage(a.clipEvent); }
-			Contacts();
 			foreach (var co in routines.ToArray())
 				if (!co.done && Ready(co)) Advance(co);
 			routines.RemoveAll(c => c.done);
