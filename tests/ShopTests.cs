@@ -54,8 +54,8 @@ public class ShopTests : GameTest
 
 		Assert.True(GameHost.Tap("LawButton"));
 		Assert.True(GameHost.Tap("FundsButton"));
-		Assert.Contains("OpenURL: https://colopan.sns.example/law", Engine.Log);
-		Assert.Contains("OpenURL: https://colopan.sns.example/funds", Engine.Log);
+		Assert.Contains("OpenURL: " + Config.Get("Url", "Law"), Engine.Log);
+		Assert.Contains("OpenURL: " + Config.Get("Url", "Funds"), Engine.Log);
 		Assert.True(GameHost.Tap("BackButton"));
 		Assert.True(RunUntil(() => Engine.CurrentScene == "StageSelect"));
 	}
