@@ -10,9 +10,7 @@ public class BackgroundTests : GameTest
 
 	static FelloPush AtStageSelect()
 	{
-		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now);
-		GameHost.Boot();
-		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
+		BootToStageSelect();
 		return Find<FelloPush>("FelloPush");
 	}
 

@@ -11,12 +11,10 @@ public class CharacterSelectTests : GameTest
 	static void ToCharacterSelect(int free, int serverPaid = 0, int selected = 1, params int[] owned)
 	{
 		var data = PersonalData.playData;
-		data.SetLastLoginBonusUpdate(DateTime.Now);
 		data.myOwnCharacterList.AddRange(owned);
 		data.selectedCharacter = selected;
 		data.freePantama = free;
-		GameHost.Boot();
-		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
+		BootToStageSelect();
 		lock (Server.Users) Server.Users[PersonalData.UUID].ChargePoint = serverPaid;
 		Assert.True(GameHost.Tap("CharacterButton"));
 		Assert.True(RunUntil(() => Engine.CurrentScene == "CharacterSelect" && Zoomed(PersonalData.characterData.characterNamekey)));

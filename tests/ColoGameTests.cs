@@ -16,16 +16,9 @@ public class ColoGameTests : GameTest
 	static Vector3 Px(Vector3 world) { return world / PX + new Vector3(568, 320, 0); }
 
 	// to the stage select, whose title hands on there by itself (no login bonus today)
-	static void Boot()
-	{
-		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now);
-		GameHost.Boot();
-		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
-	}
-
 	static ColoGame Play(int level, bool boot = true)
 	{
-		if (boot) Boot();
+		if (boot) BootToStageSelect();
 		MadLevel.LoadLevelByName("Level_" + level);
 		Engine.Step(0.01f);
 		Assert.True(RunUntil(() => GameHost.Find("Oko(Clone)") != null));
@@ -145,7 +138,7 @@ public class ColoGameTests : GameTest
 	[Fact]
 	public void TheAreasEighthClearedStageGrantsItsCharacterAndAReplayWithinTheHourPaysNothing()
 	{
-		Boot();
+		BootToStageSelect();
 		for (int i = 2; i <= 8; i++) MadLevelProfile.SetLevelBoolean("Level_" + i, "__orgCompleted__", true);
 		Clear(1, 7, false);
 		Assert.Equal(2, ClearData.instance.NewGotCharacterId);

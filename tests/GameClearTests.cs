@@ -9,9 +9,7 @@ public class GameClearTests : GameTest
 	// the clear as the stage hands it on: ClearData filled, then the GameClear scene
 	static void ToClear(int stars = 2, int pantama = 5)
 	{
-		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now);
-		GameHost.Boot();
-		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
+		BootToStageSelect();
 		ClearData.instance.Stage = 3;
 		ClearData.instance.StarCount = stars;
 		ClearData.instance.Pantama = pantama;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 public abstract class GameTest : IDisposable
 {
@@ -48,6 +49,14 @@ public abstract class GameTest : IDisposable
 	protected static bool RunUntil(Func<bool> condition, float seconds = 15)
 	{
 		return Engine.RunUntil(condition, seconds);
+	}
+
+	// a start to stage select, the day's login bonus already taken
+	protected static void BootToStageSelect()
+	{
+		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now);
+		GameHost.Boot();
+		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
 	}
 
 	protected static T Find<T>(string name) where T : Component

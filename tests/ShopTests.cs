@@ -15,10 +15,8 @@ public class ShopTests : GameTest
 	// a fresh start to stage select, the day's login bonus already taken
 	static void Boot()
 	{
-		PersonalData.playData.SetLastLoginBonusUpdate(System.DateTime.Now);
 		PersonalData.playData.freePantama = 10;
-		GameHost.Boot();
-		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
+		BootToStageSelect();
 	}
 
 	// taps the shop button and waits for the shop's user info request and its resume check
