@@ -56,6 +56,9 @@ public class ColoGame : BaseColoGame {
 			currentStage = this.GetStageName(MadLevelManager.MadLevel.arguments);
 		}
 		this.LoadStage(currentStage);
+		SingletonMonoBehaviour<GameStateManager>.Instance.SwitchState(GameStates.State.ColoGame);
+		SingletonMonoBehaviour<GAManager>.Instance.TrackGameStart(MadLevelHelper.GetCurrentStage());
+		generator.ChangeMaruPanCursor(this.bigKoropan);
 	}
 
 	public void LoadStage1()
@@ -283,6 +286,7 @@ public class ColoGame : BaseColoGame {
 		result.transform.parent = colopanArea.transform;
 		result.transform.localScale = Vector3.one;
 		result.transform.position = position;
+		result.GetComponent<BaseParentColoPan>().ChangeCharacter(PersonalData.characterData.id);
 		// Every spawned piece counts toward the star score, whatever its size.
 		coloCount++;
 		this.ColoCountText.text = ""+this.coloCount;
@@ -359,11 +363,12 @@ public class ColoGame : BaseColoGame {
 		{
 			MadLevelHelper.UpdateLastReceiveUpdated(data.Stage, System.DateTime.Now);
 		}
-		if (MadLevelHelper.IsClearedArea(MadLevelHelper.GetArea(data.Stage)))
+		if (data.Stage > 0 && MadLevelHelper.IsClearedArea(MadLevelHelper.GetArea(data.Stage)))
 		{
 			ClearReward.GrantAreaClearedReward(MadLevelHelper.GetArea(data.Stage));
 		}
 		SaveLoad.Save(PersonalData.playData);
+		SingletonMonoBehaviour<GAManager>.Instance.TrackGameClear(data.Stage, coloCount);
 		this.stageClearLabel.SetActive(true);
 	}
 	public void OnClickOk()
@@ -375,11 +380,18 @@ public class ColoGame : BaseColoGame {
 	{
 		// At least one star is always awarded, so clearing always marks the level completed.
 		int stars = this.GetStars(coloCount);
-		MadLevelHelper.SetStar(stars);
+		for (int i = 1; i <= stars; i++)
+		{
+			// Stars are stored as booleans star_1..star_N; fewer pieces never removes stars saved
+			// earlier.
+			string starName = "star_" + i;
+			MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, starName, true);
+		}
 		var completed = (stars >= 1) ? true : false;
 		if (completed)
 		{
 			MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
+			if (MadLevelHelper.GetCurrentStage() > 0) MadLevelHelper.SetCompleted();
 		}
 	}
 

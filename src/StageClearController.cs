@@ -70,6 +70,7 @@ public class StageClearController : MonoBehaviour {
         // Both retry and next count toward the counter that decides when the next interstitial is
         // shown.
         PersonalData.playData.untilRetryOrNextInterstitialShow += 1;
+        SingletonMonoBehaviour<GAManager>.Instance.TrackGameRetry (ClearData.instance.Stage);
         MadLevelManager.MadLevel.LoadLevelByName (MadLevelHelper.GetLevelName (ClearData.instance.Stage));
     }
 
@@ -77,10 +78,8 @@ public class StageClearController : MonoBehaviour {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE ("SE_submit");
         Debug.Log ("clicked");
         PersonalData.playData.untilRetryOrNextInterstitialShow += 1;
-        // The next stage is computed, but the button always goes to stage select.
         int nextStage = MadLevelHelper.GetNextStage (ClearData.instance.Stage);
-        // Load stage select page
-        SingletonMonoBehaviour<LoadLevelManager>.Instance.LoadStageSelectScene();
+        MadLevelManager.MadLevel.LoadLevelByName (MadLevelHelper.GetLevelName (nextStage));
     }
 
     public void OnShareClicked () {

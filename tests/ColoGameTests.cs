@@ -80,6 +80,67 @@ public class ColoGameTests : GameTest
 	}
 
 	[Fact]
+	public void EnteringAStageSendsItsScreenViewAndStartEventAndAClearSendsTheClearEvent()
+	{
+		Clear(1, 2);
+		Assert.Contains("GA screen: ColoGame", Engine.Log);
+		Assert.Contains("GA event: GameStart / Stage001 / Start / 1", Engine.Log);
+		Assert.Contains("GA event: GameClear_ColoPanCount / Count_002 / Stage001 / 2", Engine.Log);
+	}
+
+	[Fact]
+	public void AHeldFingerShowsTheCursorAndABigPieceHeldNextToAnotherIsRefused()
+	{
+		var game = Play(1);
+		Tap(-300, 0);
+		Engine.Run(2);
+		Engine.SetPointer(S(-240, 0), true);
+		GameHost.Wait(game.MAX_MARUPAN_TIME);
+		var cursor = GameHost.Find("MaruPanCursorArea").transform.GetChild(0);
+		Assert.True(cursor.gameObject.activeSelf && cursor.localScale.x > 0);
+		Engine.SetPointer(S(-240, 0), false);
+		GameHost.Frame();
+		Assert.Single(Pieces());
+		Assert.False(cursor.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ADrawnPieceCarriesTheCharacterChosenInCharacterSelect()
+	{
+		PersonalData.playData.selectedCharacter = 2;
+		Play(1);
+		Tap(0, 0);
+		var pan = Pieces()[0].GetComponent<PetitPan>();
+		Assert.Equal(2, pan.characterId);
+		Assert.Same(Resources.Load<Sprite>(ResourceUtils.CHARACTER_SPRITE_DIR + "chara_02_1"), pan.viewObj.GetComponent<SpriteRenderer>().sprite);
+	}
+
+	[Fact]
+	public void TheGearPullsAPieceInsideItsCircleAboveItsCentreTowardItAndLetsOneBelowPass()
+	{
+		Play(2);
+		Tap(-540, 0);
+		var body = Pieces()[0].GetComponent<Rigidbody2D>();
+		var centre = GameHost.Find("Gear(Clone)").transform.position;
+		foreach (var y in new[] { 0.9f, -0.9f }) {
+			body.transform.position = centre + new Vector3(1, y, 0);
+			body.velocity = Vector2.zero;
+			Engine.Step(1 / 60f);
+			Engine.Step(1 / 60f);
+			Assert.Equal(y > 0, body.velocity.x < -1);
+		}
+	}
+
+	[Fact]
+	public void AClearOfThePaintStageKeepsItsStarsUnderLevel0AndHandsOnToTheResults()
+	{
+		Clear(0, 1);
+		Assert.Equal(new[] { 0, 3, 10 }, new[] { ClearData.instance.Stage, MadLevelHelper.GetStar(), ClearData.instance.Pantama });
+		Assert.True(GameHost.Tap("OkButton"));
+		Assert.True(RunUntil(() => Engine.CurrentScene == "GameClear"));
+	}
+
+	[Fact]
 	public void SpawnersPlaceTheItemsALeafShakesThenFallsAndAThornDestroysAStretchedPieceWithTheDeathEffect()
 	{
 		Play(3);
@@ -232,17 +293,15 @@ public class ColoGameTests : GameTest
 	}
 
 	[Fact]
-	public void ABigPiecesFirstLandingSquashesItSendsShockWavesAndStopsItsDownForceAndTheDeadLineDestroysIt()
+	public void ABigPiecesFirstLandingSquashesItSendsShockWavesAndTheDeadLineDestroysIt()
 	{
 		var game = Play(1);
 		GameHost.Hold(S(0, 100), game.MIN_MARUPAN_TIME + 0.3f);
 		var maru = Pieces()[0].GetComponent<MaruPan>();
-		Assert.True(maru.downForce.gameObject.activeSelf);
 		Engine.Run(0.1f);
 		maru.transform.position = W(0, -195);
 		Engine.Step(1 / 30f);
 		Assert.True(maru.firstBounded);
-		Assert.False(maru.downForce.gameObject.activeSelf);
 		Assert.True(maru.shockWaveLeft.gameObject.activeSelf);
 		Assert.True(maru.shockWaveLeft.GetComponent<Rigidbody2D>().force.x < 0);
 		Assert.True(maru.shockWaveRight.GetComponent<Rigidbody2D>().force.x > 0);

@@ -90,16 +90,20 @@ public class GameClearTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("RetryButton", "ColoGame", "Level_3")]
-	[InlineData("NextButton", "StageSelect", "StageSelect")]
-	public void RetryReplaysTheLevelAndNextGoesToStageSelectBothCounting(string button, string scene, string level)
+	[InlineData("RetryButton", "Level_1", "GA event: GameStart / Stage001 / Retry / 1")]
+	[InlineData("NextButton", "Level_2", "GA event: GameStart / Stage002 / Start / 1")]
+	public void RetryReplaysTheStageAndNextPlaysTheNextBothCountingAndTheStagesMusicIsBack(string button, string level, string logged)
 	{
 		ToClear();
+		ClearData.instance.Stage = 1;
 		Assert.True(RunUntil(() => Interactable));
 		Assert.True(GameHost.Tap(button));
-		Assert.True(RunUntil(() => Engine.CurrentScene == scene));
+		Assert.True(RunUntil(() => GameHost.Find("Oko(Clone)") != null));
 		Assert.Equal(level, MadLevelManager.MadLevel.currentLevelName);
+		Assert.StartsWith(level == "Level_1" ? "ステージ１" : "ステージ２", Find<UnityEngine.UI.Text>("TitleLabel").text);
 		Assert.Equal(1, PersonalData.playData.untilRetryOrNextInterstitialShow);
+		Assert.Contains(logged, Engine.Log);
+		Assert.True(SingletonMonoBehaviour<AudioManager>.Instance.IsPlayingBGM("BGM001"));
 	}
 
 	[Fact]

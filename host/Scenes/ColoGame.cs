@@ -54,6 +54,7 @@ public static partial class Scenes
 		gen.maruPanEffect = Obj("MaruPanEffect", gen.gameObject);
 		foreach (var off in new[] { gen.UndrawableMarker, gen.NobiPanGageParent, gen.maruPanEffect }) off.SetActive(false);
 		gen.TrailArea = Obj("TrailArea", canvas, typeof(RectTransform));
+		gen.maruPanCursorArea = Obj("MaruPanCursorArea", canvas, typeof(RectTransform)).transform;
 	}
 
 	static CircleCollider2D Circle(GameObject go, float radius, bool trigger = false)
@@ -127,6 +128,7 @@ public static partial class Scenes
 			pan.downForce = Add<DownForce>("DownForce", go);
 			Circle(pan.downForce.gameObject, 90, true);
 			pan.downForce.parent = go;
+			pan.downForce.gameObject.SetActive(false);
 			pan.downForce.center = pan.downForceCenter.transform;
 		});
 		for (int i = 1; i <= 3; i++)
@@ -158,7 +160,10 @@ public static partial class Scenes
 			go.layer = ui;
 			go.AddComponent<GearItem>();
 			Circle(go, 60);
-			Circle(Obj("Absorb", go, typeof(GearAbsorbActopm)), 90, true);
+			// the pull at world scale 1, its radius in world units (GearAbsorbActopm counts in them)
+			var absorb = Obj("Absorb", go, typeof(GearAbsorbActopm));
+			absorb.transform.localScale = Vector3.one / PX;
+			Circle(absorb, 90 * PX, true);
 		});
 		var spring = Engine.Prefab("ColoGame/Items/Spring", go => {
 			go.layer = ui;
