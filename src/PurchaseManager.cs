@@ -75,12 +75,13 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
 			yield return StartCoroutine(req.SendRequest());
             Binding.Log ("PostShopPaymentAPI-Result: " + req.result);
 
-			if (req.error) {
+			if (req.error && req.errorType != RequestController.ErrorType.ApiFailed) {
 				GameObject errorModal = SingletonMonoBehaviour<ModalManager>.Instance.Open (Modal.ModalType.Error);
 				errorModal.GetComponent<ErrorModal> ().Initialize (
 					string.Format ("ErrorType: {0}\nFailed: {1}\n", req.errorType.ToString (), Api.SearchFailedLabel (req.apiFailedCode)),
 					int.Parse (req.errorCode));
 				
+				FinishPurchase();
                 yield break;
 			}
 

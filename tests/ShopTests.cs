@@ -5,11 +5,12 @@ using Xunit;
 public class ShopTests : GameTest
 {
 	const string Paid = "購入完了\nぱん玉1000のご購入が完了しました。\nありがとうございます。";
+	const string Refused = "Dialog: 受け取り失敗\nすでに受け取り済みの可能性があります";
 
-	// a store's receipt as PurchaseManager reads it: "purchaseInfo" is JSON text holding "productId"
+	// a store's receipt, a new order each, as PurchaseManager reads it: "purchaseInfo" is JSON text holding "productId"
 	static string Receipt(string productId)
 	{
-		return "{\"purchaseInfo\":\"{\\\"orderId\\\":\\\"GPA.1\\\",\\\"productId\\\":\\\"" + productId + "\\\"}\",\"signature\":\"s\"}";
+		return "{\"purchaseInfo\":\"{\\\"orderId\\\":\\\"GPA." + System.Guid.NewGuid() + "\\\",\\\"productId\\\":\\\"" + productId + "\\\"}\",\"signature\":\"s\"}";
 	}
 
 	// a fresh start to stage select, the day's login bonus already taken
@@ -19,12 +20,13 @@ public class ShopTests : GameTest
 		BootToStageSelect();
 	}
 
-	// taps the shop button and waits for the shop's user info request and its resume check
-	static void OpenShop()
+	// taps the shop button and waits for the shop's user info request and its resume check (stop: the server stops between them)
+	static void OpenShop(bool stop = false)
 	{
 		Engine.Log.Clear();
 		Assert.True(GameHost.Tap("ShopButton"));
 		Assert.True(RunUntil(() => Engine.Log.Contains("request Api: GetUserInfo") && Object.FindObjectOfType<RequestController>() == null));
+		if (stop) StopServer();
 		Engine.Run(0.2f);
 	}
 
@@ -87,32 +89,39 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void AGoodReceiptFromTheStoresCallbackIsPaidOnceAndWithoutAStoredReceiptNothingIsChecked()
+	public void AGoodReceiptFromTheStoresCallbackIsPaidOnceWithoutAStoredReceiptNothingIsCheckedAndSentAgainItIsDeleted()
 	{
 		Boot();
 		OpenShop();
-		PurchaseManager.Instance.StoreKitManager_CallBack_Success(Receipt("coin_1000"));
+		string receipt = Receipt("coin_1000");
+		PurchaseManager.Instance.StoreKitManager_CallBack_Success(receipt);
 		Assert.True(RunUntil(() => Engine.Log.Contains("Dialog: " + Paid)));
 		Assert.True(GameHost.Tap("BackButton"));
 		Assert.True(RunUntil(() => Engine.CurrentScene == "StageSelect"));
 		OpenShop();
 		Assert.DoesNotContain("request Api: PostShopPayment", Engine.Log);
+		PurchaseManager.Instance.StoreKitManager_CallBack_Success(receipt);
+		Assert.True(RunUntil(() => Engine.Log.Contains(Refused)));
+		Assert.False(PlayerPrefs.HasKey("coinReceipt"));
 		Assert.Equal(1000, PersonalData.playData.paidPantama);
 		Assert.Equal(1000, Charged());
 	}
 
+	// the shop's resume of a stored receipt: refused, it is deleted with its dialog; the server out of reach, the error modal opens and it is kept; the next purchase reaches the store
 	[Theory]
-	[InlineData("coin_999", false, "1")]
-	[InlineData("coin_1000", true, "500")]
-	public void ABadReceiptOrAServerFailureOpensTheErrorModalWithItsCode(string product, bool stop, string code)
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ARefusedReceiptIsDeletedAServerFailureKeepsItAndThenAPurchaseStarts(bool stop)
 	{
 		Boot();
-		OpenShop();
-		if (stop) StopServer();
-		PurchaseManager.Instance.StoreKitManager_CallBack_Success(Receipt(product));
-		Assert.True(RunUntil(() => Modal("ErrorCode") == code));
+		PlayerPrefs.SetString("coinReceipt", Receipt(stop ? "coin_1000" : "coin_999"));
+		OpenShop(stop);
+		Assert.True(RunUntil(() => stop ? Modal("ErrorCode") == "500" : Engine.Log.Contains(Refused)));
+		Assert.Equal(stop, PlayerPrefs.HasKey("coinReceipt"));
 		Assert.Equal(0, PersonalData.playData.paidPantama);
-		Assert.True(PlayerPrefs.HasKey("coinReceipt"));
+		if (stop) Assert.True(GameHost.Tap("CloseButton"));
+		Assert.True(RunUntil(() => GameHost.Tap("BuyButton3")));
+		Assert.Contains("Dialog: 購入キャンセル\nPurchase cancelled", Engine.Log);
 	}
 
 	[Fact]

@@ -34,6 +34,8 @@ public class ApiServer : IDisposable
     readonly HttpListener listener = new HttpListener();
     readonly List<int> released;
     readonly Dictionary<string, int> products;
+    // The receipts already credited: a payment server credits each once.
+    readonly HashSet<string> credited = new HashSet<string>();
 
     public ApiServer(int port = 0)
     {
@@ -133,6 +135,7 @@ public class ApiServer : IDisposable
             string info = JsonDocument.Parse(receipt).RootElement.GetProperty("purchaseInfo").GetString();
             int value;
             if (!products.TryGetValue(JsonDocument.Parse(info).RootElement.GetProperty("productId").GetString(), out value)) return R(1);
+            if (!credited.Add(receipt)) return R(1); // a repeat, read by the game as a receipt already received
             u.ChargePoint += value;
             return R(0, "charge_point", u.ChargePoint);
         }
