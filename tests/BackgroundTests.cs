@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -90,17 +92,20 @@ public class BackgroundTests : GameTest
 	}
 
 	[Fact]
-	public void TheListShowsTheStoredMessagesARowOpensItsDetailAndCloseStepsBack()
+	public void TheServiceMessagesShowAsUnreadRowsAndOpeningOneMarksItRead()
 	{
+		// in the test's data folder, so the file is gone for the tests after it
+		string file = Path.Combine(Directory.CreateDirectory(DataDir).FullName, "messages.json");
+		File.WriteAllText(file, JsonMapper.ToJson(new[] { "m1", "m2" }.Select(id => new { message_id = id, title = "News " + id, url = "http://127.0.0.1/" + id, extra = "", delivered_at = 1500000000 }).ToArray()));
+		Environment.SetEnvironmentVariable("GAME_PUSH_MESSAGES", file);
 		var push = AtStageSelect();
-		push.StoreMessages(new[] { News("m1", 0), News("m2", 1) });
 		Assert.True(GameHost.Tap("Button"));
 		Engine.Step(0.1f);
 		var rows = GameHost.Find("Content").transform.Cast<Transform>().ToList();
 		Assert.Equal(new[] { "News m1", "News m2" }, rows.Select(r => r.Find("Button/Title").GetComponent<Text>().text));
 		Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(1500000000).LocalDateTime.ToString("yyyy/M/d H:mm:ss"), rows[1].Find("Button/Date").GetComponent<Text>().text);
-		Assert.Equal(new[] { true, false }, rows.Select(r => r.Find("Button/Read").gameObject.activeSelf));
-		Assert.Equal(Open + " (未読 1 件)", LauncherText());
+		Assert.Equal(new[] { true, true }, rows.Select(r => r.Find("Button/Read").gameObject.activeSelf));
+		Assert.Equal(Open + " (未読 2 件)", LauncherText());
 
 		Assert.True(GameHost.Tap("Button"));
 		Engine.Step(0.1f);
@@ -111,8 +116,8 @@ public class BackgroundTests : GameTest
 		Assert.True(GameHost.Tap("MessageDetailCloseButton"));
 		Engine.Step(0.1f);
 		Assert.Null(GameHost.Find("MessageDetail"));
-		Assert.Equal(2, GameHost.Find("Content").transform.childCount);
-		Assert.Equal(Open, LauncherText());
+		Assert.Equal(new[] { false, true }, GameHost.Find("Content").transform.Cast<Transform>().Select(r => r.Find("Button/Read").gameObject.activeSelf));
+		Assert.Equal(Open + " (未読 1 件)", LauncherText());
 		Assert.True(GameHost.Tap("MessageListCloseButton"));
 		Engine.Step(0.1f);
 		Assert.NotNull(GameHost.Find("MessageLauncher"));

@@ -1,6 +1,8 @@
-// Stand-in for the Fello push/message SDK (FelloPush, Message, CallbackParams): keeps and logs the local notifications scheduled (a tag scheduled twice is queued twice) and a message store.
+// Stand-in for the Fello push/message SDK (FelloPush, Message, CallbackParams): keeps and logs the local notifications scheduled (a tag scheduled twice is queued twice) and a message store, which UpdateMessages fills from the JSON file named by GAME_PUSH_MESSAGES.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using LitJson;
 using UnityEngine;
 
 public class FelloPush : MonoBehaviour
@@ -33,15 +35,24 @@ public class FelloPush : MonoBehaviour
 		Debug.Log("FelloPush cancel " + tag);
 	}
 
-	// No remote service here: the store holds what StoreMessages put in it.
-	public void UpdateMessages() { Debug.Log("FelloPush UpdateMessages"); }
+	// The service's messages are the array in the file GAME_PUSH_MESSAGES names (none when unset or
+	// missing); like the service, it calls back the MessageController object.
+	public void UpdateMessages()
+	{
+		Debug.Log("FelloPush UpdateMessages");
+		string path = Environment.GetEnvironmentVariable("GAME_PUSH_MESSAGES");
+		if (path != null && File.Exists(path)) StoreMessages(JsonMapper.ToObject<List<Message>>(File.ReadAllText(path)));
+		GameObject go = GameObject.Find("MessageController");
+		if (go != null) go.SendMessage("onUpdateMessages");
+	}
 
-	// What the push service calls to fill the store; a message with a known id replaces the old one.
+	// What the push service calls to fill the store; a message with a known id replaces the old one in
+	// its place and keeps its read mark.
 	public void StoreMessages(IEnumerable<Message> received)
 	{
 		foreach (Message m in received) {
-			messages.RemoveAll(x => x.message_id == m.message_id);
-			messages.Add(m);
+			int i = messages.FindIndex(x => x.message_id == m.message_id);
+			if (i < 0) messages.Add(m); else { m.read |= messages[i].read; messages[i] = m; }
 		}
 	}
 
