@@ -37,11 +37,12 @@ public class FelloPushManager : SingletonDontDestroyOnLoadMonoBehaviour<FelloPus
     //通知設定のオンオフ
     public void SetNotificationsEnabled(bool enabled)
     {
-         // Turning off cancels all three known tags; turning on does not schedule anything again.
+         // Turning off cancels all three known tags; turning on schedules the login reminders again.
          felloPush.SetNotificationsEnabled(enabled);
 
         if (enabled)
         {
+            UpdateRemindLogin();
         }
         else
         {

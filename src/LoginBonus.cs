@@ -47,7 +47,6 @@ public class LoginBonus : MonoBehaviour {
 		// サーバ取得時間
 		yield return StartCoroutine("GetServerDateTime");
 
-		// On a failed request this flag is never cleared and the parse below is never reached.
 		while (isSererTimeChecking) {
 			yield return null;
 		}
@@ -66,6 +65,7 @@ public class LoginBonus : MonoBehaviour {
 			PersonalData.playData.freePantama += BONUS_PANTAMA_NUM;
 			// 最終更新日を現在の日付にする
 			PersonalData.playData.SetLastLoginBonusUpdate( now );
+			PersonalData.Instance.UpdateLoginDayCount();
 		}
 		result = isReceive;
 		isLoginChecking = false;
@@ -83,8 +83,8 @@ public class LoginBonus : MonoBehaviour {
 	private System.Collections.IEnumerator GetServerDateTime()
 	{
 		isSererTimeChecking = true;
-		// Placeholder value, replaced when the server reply is read.
-		this.serverTime = "2999-12-31 23:59:59";
+		// Placeholder value, replaced when the server reply is read; kept on a failure, it grants nothing.
+		this.serverTime = "0001-01-01 00:00:00";
 
 		// リクエス生成
 		RequestController req = RequestController.Create(Api.RequestApi.GetServerTime);
@@ -96,6 +96,7 @@ public class LoginBonus : MonoBehaviour {
 		if(req.error) 
 		{
 			Debug.Log(string.Format("ErrorType: {0}\nFailed: {1}\n", req.errorType.ToString(), Api.SearchFailedLabel(req.apiFailedCode)));
+			isSererTimeChecking = false;
 			yield break;
 		} 
 

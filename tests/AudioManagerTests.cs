@@ -64,4 +64,21 @@ public class AudioManagerTests : GameTest
 		Assert.Equal(new[] { "BGM", "BGM" }, AudioSource.played);
 		Assert.True(audio.IsPlayingBGM("BGM"));
 	}
+
+	[Fact]
+	public void WithTheSoundOffTheBgmAScreenStartsIsAtVolumeZeroWithItOnItPlays()
+	{
+		PersonalData.playData.configSoundIsEnable = false;
+		BootToStageSelect();
+		var bgm = Find<AudioSource>("AudioManager");
+		Assert.Equal(0, bgm.volume);
+		foreach (bool on in new[] { true, false }) {
+			PersonalData.Instance.SwitchConfigSoundIsEnable();
+			SingletonMonoBehaviour<AudioManager>.Instance.StopBGM();
+			MadLevelManager.MadLevel.LoadLevelByName("StageSelect");
+			Engine.Step(0.01f);
+			Assert.True(bgm.isPlaying);
+			Assert.Equal(on, bgm.volume > 0);
+		}
+	}
 }

@@ -62,7 +62,7 @@ public class BackgroundTests : GameTest
 	}
 
 	[Fact]
-	public void TurningNotificationsOffCancelsAllThreeTags()
+	public void TurningNotificationsOffCancelsAllThreeTagsAndOnAgainSchedulesTheReminders()
 	{
 		GameHost.Boot();
 		Engine.Step(0.1f);
@@ -72,6 +72,8 @@ public class BackgroundTests : GameTest
 		Assert.False(PersonalData.playData.configNotificationIsEnable);
 		Assert.False(push.notificationsEnabled);
 		Assert.Empty(push.notifications);
+		PersonalData.Instance.SwitchConfigNotificationIsEnable();
+		Assert.Equal(new[] { "remind_login_s", "remind_login_l" }, Tags(push));
 	}
 
 	[Fact]

@@ -85,6 +85,34 @@ public class StageSelectTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void ALoginTheDayAfterTheLastCountsUpAndTheCountIsSaved()
+	{
+		PersonalData.playData.extraCount.lastLoginAt = DateTime.Now.AddDays(-1);
+		ToStageSelect(true);
+		Assert.True(Shown("LoginBonusModal"));
+		Engine.Quit();
+		Forget();
+		Assert.Equal(2, PersonalData.playData.extraCount.successiveLoginDayCount);
+	}
+
+	[Fact]
+	public void WithTheServerTimeFailingANewDayGivesNoBonusAndTheChainEndsWithTheBanner()
+	{
+		PersonalData.playData.UserID = "1";
+		PersonalData.playData.SetLastLoginBonusUpdate(DateTime.Now.AddDays(-1));
+		string last = PersonalData.playData.lastLoinBonusUpdate;
+		StopServer();
+		GameHost.Boot();
+		Assert.True(RunUntil(() => GameHost.Tap("CloseButton")));
+		Assert.True(RunUntil(() => GameHost.Find("ZucksAdBanner") != null));
+		Assert.Contains("request Api: GetServerTime", Engine.Log);
+		var bonus = LoginBonus.Instance;
+		Assert.False(bonus.result || bonus.isLoginChecking || GameHost.Find("LoginBonusModal") != null);
+		Assert.Equal(0, bonus.recentGotPantamaCount + PersonalData.playData.freePantama);
+		Assert.Equal(last, PersonalData.playData.lastLoinBonusUpdate);
+	}
+
+	[Fact]
 	public void GridLoadsOpenLevelsAndEightClearedStagesReleaseArea2WithItsModalOnce()
 	{
 		ToStageSelect();
