@@ -196,7 +196,7 @@ public class AudioManager : SingletonDontDestroyOnLoadMonoBehaviour<AudioManager
 		bgmSource.loop = true;
 		bgmSource.Stop();
 		bgmSource.clip = bgmDict[bgmName];
-		bgmSource.volume = _volume * BGMVolume;
+		bgmSource.volume = _volume;
 		bgmSource.Play();
 	}
 

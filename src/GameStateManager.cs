@@ -44,6 +44,7 @@ public class GameStateManager : SingletonDontDestroyOnLoadMonoBehaviour<GameStat
         if (gameState.BGMName != null)
         {
             SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM(gameState.BGMName);
+            SingletonMonoBehaviour<AudioManager>.Instance.SetUpSoundIsEnable();
         }
     }
 
