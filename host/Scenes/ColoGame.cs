@@ -128,7 +128,7 @@ public static partial class Scenes
 			pan.downForce = Add<DownForce>("DownForce", go);
 			Circle(pan.downForce.gameObject, 90, true);
 			pan.downForce.parent = go;
-			pan.downForce.gameObject.SetActive(false);
+			pan.downForce.gameObject.SetActive(false); // MaruPan.spawn switches it on
 			pan.downForce.center = pan.downForceCenter.transform;
 		});
 		for (int i = 1; i <= 3; i++)
