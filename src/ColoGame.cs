@@ -272,6 +272,7 @@ public class ColoGame : BaseColoGame {
 			if (touchTime >= 0.5f)
 			{
 				result = (GameObject)Instantiate(this.bigKoropan);
+				result.GetComponent<MaruPan>().spawn(colopanArea.transform);
 			} else {
 				result = (GameObject)Instantiate(this.smallKoropan);
 			}

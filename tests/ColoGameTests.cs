@@ -293,15 +293,22 @@ public class ColoGameTests : GameTest
 	}
 
 	[Fact]
-	public void ABigPiecesFirstLandingSquashesItSendsShockWavesAndTheDeadLineDestroysIt()
+	public void ABigPiecePushesAPieceItMeetsWhileFallingAndItsFirstLandingSquashesItSendsShockWavesAndTheDeadLineDestroysIt()
 	{
 		var game = Play(1);
+		Tap(200, -230);
 		GameHost.Hold(S(0, 100), game.MIN_MARUPAN_TIME + 0.3f);
-		var maru = Pieces()[0].GetComponent<MaruPan>();
+		var petit = Pieces()[0].GetComponent<Rigidbody2D>();
+		var maru = Pieces()[1].GetComponent<MaruPan>();
 		Engine.Run(0.1f);
+		Assert.True(maru.downForce.gameObject.activeSelf);
+		petit.transform.position = maru.transform.position + W(0, -100);
+		Engine.Step(1 / 30f);
+		Assert.NotEqual(Vector2.zero, petit.force);
 		maru.transform.position = W(0, -195);
 		Engine.Step(1 / 30f);
 		Assert.True(maru.firstBounded);
+		Assert.False(maru.downForce.gameObject.activeSelf);
 		Assert.True(maru.shockWaveLeft.gameObject.activeSelf);
 		Assert.True(maru.shockWaveLeft.GetComponent<Rigidbody2D>().force.x < 0);
 		Assert.True(maru.shockWaveRight.GetComponent<Rigidbody2D>().force.x > 0);
