@@ -235,7 +235,7 @@ public class AudioManager : SingletonDontDestroyOnLoadMonoBehaviour<AudioManager
 	{
 		var b = false;
 
-		var targetSE = seSources.FirstOrDefault(s => s.clip.name == seName);
+		var targetSE = seSources.FirstOrDefault(s => s.clip.name == seName && s.isPlaying);
 		if (targetSE != null && targetSE.isPlaying)
 		{
 			b = true;
@@ -246,14 +246,14 @@ public class AudioManager : SingletonDontDestroyOnLoadMonoBehaviour<AudioManager
 
 	/// <summary>
 	/// Returns the clip length in seconds; when no pooled source has that clip yet, a new
-	/// AudioSource is added to the object and not tracked in seSources.
+	/// AudioSource is added to the object and to seSources.
 	/// </summary>
 	public float GetSEPlayingLength(string seName)
 	{
 		var source = seSources.FirstOrDefault(s => s.clip.name == seName);
 		if (source == null)
 		{
-			source = gameObject.AddComponent<AudioSource>();
+			seSources.Add(source = gameObject.AddComponent<AudioSource>());
 		}
 
 		source.clip = seDict[seName];

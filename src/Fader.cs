@@ -46,7 +46,7 @@ public class Fader : SingletonDontDestroyOnLoadMonoBehaviour<Fader>
     {
         base.Awake();
 
-        m_FadeTexture = new Texture2D(32, 32, TextureFormat.RGB24, false);
+        m_FadeTexture = new Texture2D(1, 1, TextureFormat.RGB24, false);
     }
 
     void OnEnable()

@@ -67,7 +67,9 @@ public class GachaManager
 
         //ポイント消費
         //ポイント用のセーブデータから減らして保存
-        PersonalData.playData.freePantama -= NEED_COIN_ONCE;
+        int consumeFreePantama = Mathf.Min(PersonalData.playData.freePantama, NEED_COIN_ONCE);
+        PersonalData.ConsumeFreePantama(consumeFreePantama);
+        PersonalData.ConsumePaidPantama(NEED_COIN_ONCE - consumeFreePantama);
         //キャラクタを追加
         PersonalData.myOwnCharacterListUpdate(this.recentGetCharacterId);
 

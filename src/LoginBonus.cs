@@ -23,8 +23,8 @@ public class LoginBonus : MonoBehaviour {
 
 	private void Awake()
 	{
-		// A second instance still replaces Instance after its own component is destroyed.
-		if (Instance != null) Destroy(this);
+		// A second instance destroys its own component and leaves Instance as it is.
+		if (Instance != null) { Destroy(this); return; }
 		Instance = this;
 	}
 
@@ -32,6 +32,7 @@ public class LoginBonus : MonoBehaviour {
 	public System.Collections.IEnumerator Login()
 	{
 		result = false;
+		recentGotPantamaCount = 0;
 		isLoginChecking = true;
 
 		// 前回の起動日時を取得

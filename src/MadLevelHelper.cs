@@ -182,13 +182,13 @@ public class MadLevelHelper
         string lastReceiveUpdatedString = MadLevelManager.MadLevelProfile.GetLevelString(GetLevelName(stage), ORIGINAL_LAST_RECEIVE_UPDATED, DEFAULT_ORIGINAL_LAST_RECEIVE_UPDATED);
         // With no stored value the default date is used, so a stage that never gave a reward reads
         // as long ago.
-        return DateTime.Parse(lastReceiveUpdatedString);
+        return DateTime.Parse(lastReceiveUpdatedString, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     // ステージごとに無料ぱんたまを渡した日付を保存
     public static void UpdateLastReceiveUpdated(int stage, DateTime date) {
-        // Saved with the current culture's default format and read back with DateTime.Parse.
-        MadLevelManager.MadLevelProfile.SetLevelString(GetLevelName(stage), ORIGINAL_LAST_RECEIVE_UPDATED, date.ToString());
+        // Saved and read back in the invariant culture's format, whatever the device's region.
+        MadLevelManager.MadLevelProfile.SetLevelString(GetLevelName(stage), ORIGINAL_LAST_RECEIVE_UPDATED, date.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     // すべてのステージのロックを解除する

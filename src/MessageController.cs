@@ -81,6 +81,7 @@ public class MessageController : MonoBehaviour {
 
 	public void OpenViewForDetail(string messageId) {
 		this.currentMessageId = messageId;
+		if (currentIndex == ViewState.IndexDetail) Invoke("OpenDetail", 0);
 		OpenView(ViewState.IndexDetail);
 	}
 

@@ -87,11 +87,12 @@ public class ModalManager : SingletonMonoBehaviour<ModalManager> {
 
 		try {
 			// Unity throws here when an entry has been destroyed; the catch prunes destroyed
-			// entries but still returns null for this call.
+			// entries and looks again.
 			modal = modals.Find(obj => obj.name == modalName);
 		} catch(MissingReferenceException) {
 			Debug.LogWarning("destroy済みのモーダルを参照");
 			modals.RemoveAll(obj => obj == null);
+			modal = modals.Find(obj => obj.name == modalName);
 		}
 
 		return modal;

@@ -233,6 +233,7 @@ public class PersonalData {
 			playData.extraCount.successiveLoginDayCount++;
 			doContinue = true;
 		}
+		else playData.extraCount.successiveLoginDayCount = 1;
 		// 初期化と今日のデータへの更新
 		playData.extraCount.lastLoginAt = now;
 		return doContinue;

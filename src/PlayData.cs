@@ -71,8 +71,8 @@ public class PlayData {
 
 	public void SetLastLoginBonusUpdate(DateTime dateTime) {
 		// Slashes are forced so the stored text parses the same however the date was formatted; it
-		// uses the device culture on both sides.
-		lastLoinBonusUpdate = dateTime.ToString().Replace('-','/');
+		// uses the invariant culture on both sides.
+		lastLoinBonusUpdate = dateTime.ToString(System.Globalization.CultureInfo.InvariantCulture).Replace('-','/');
 	}
 
 	public DateTime GetLastLoginBonusUpdate() {
@@ -80,7 +80,7 @@ public class PlayData {
 
 		Debug.Log("lastLoginBonusUpdated " + lastLoginBonusUpdateFixedString);
 
-		return DateTime.Parse(lastLoginBonusUpdateFixedString);
+		return DateTime.Parse(lastLoginBonusUpdateFixedString, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>Advertisement useCase</summary>

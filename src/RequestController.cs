@@ -146,8 +146,8 @@ public class RequestController : MonoBehaviour
         }
         while (retry);
 
-        // Cleared on every exit path, including a failure that used up all retries.
-        aliveApiRequest = false;
+        // Cleared on every exit path but a refusal, including a failure that used up all retries.
+        if (errorType != ErrorType.Exit) aliveApiRequest = false;
 
         finished = true;
         // Destroying the object also stops any coroutines it still runs.

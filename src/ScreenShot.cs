@@ -59,6 +59,9 @@ public class ScreenShot : MonoBehaviour
         screenShotTexture.Apply();
 
         imageBytes = screenShotTexture.EncodeToPNG();
+        RenderTexture.active = null;
+        Destroy(rt);
+        Destroy(screenShotTexture);
 
         File.WriteAllBytes(Config.captureImagefilePath, imageBytes);
 

@@ -35,7 +35,7 @@ public class SpringHopAction : BaseItemAction
             if (this.parentItem.isInertiaEnable)
             {
                 //慣性が残存する場合。
-                Vector3 angledVec = transform.rotation * _rigidBody2d.velocity;
+                Vector3 angledVec = Quaternion.Inverse(transform.rotation) * _rigidBody2d.velocity;
                 // Keeps the sideways velocity in the spring's frame and replaces only the upward
                 // part.
                 _rigidBody2d.velocity = transform.rotation * new Vector2(angledVec.x, power);

@@ -48,6 +48,8 @@ public class TouchController : SingletonMonoBehaviour<TouchController> {
             if (layer != null) {
                 NGUITools.Destroy(layer.gameObject);
             }
+            SwitchCanvasActive (true);
+            isFinishedLoadEffect = true;
             return;
         }
         // 優先レイヤーの選択
@@ -64,7 +66,7 @@ public class TouchController : SingletonMonoBehaviour<TouchController> {
 
         var loadingView = NGUITools.AddChild(newLayer, Resources.Load<GameObject>("Prefabs/View/Loading/LoadingView"));
 
-        SwitchCanvasActive (isActive);
+        SwitchCanvasActive (!isActive);
         isFinishedLoadEffect = !isActive;
     }
 
@@ -81,6 +83,6 @@ public class TouchController : SingletonMonoBehaviour<TouchController> {
                 canvasGroup.interactable = isActive;
             }
         }
-        isCanvasInteractable = true;
+        isCanvasInteractable = isActive;
     }
 }

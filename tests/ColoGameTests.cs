@@ -290,6 +290,13 @@ public class ColoGameTests : GameTest
 		Assert.True(RunUntil(() => hopped.velocity.y > 0));
 		Assert.Equal(keptX, hopped.velocity.x, 3);
 		Assert.Equal(18 - hopped.mass * 0.8f, hopped.velocity.y, 3);
+
+		// a spring turned a quarter left keeps the velocity across its own up
+		GameHost.Find("Hop").transform.rotation = Quaternion.Euler(0, 0, 90);
+		hopped.velocity = new Vector2(-5, 3);
+		Assert.True(RunUntil(() => hopped.velocity.x != -5));
+		Assert.Equal(keptX, hopped.velocity.y, 3);
+		Assert.Equal(hopped.mass * 0.8f - 18, hopped.velocity.x, 3);
 	}
 
 	[Fact]

@@ -6,13 +6,14 @@ public class GachaManagerTests : GameTest
 	public GachaManagerTests() { Scenes.UIRoot(); }
 
 	[Fact]
-	public void WithThirtyItSpendsThemAddsCharacter2AndOpensTheLotteryModal()
+	public void WithThirtyItSpendsTheFreeOnesFirstAddsCharacter2AndOpensTheLotteryModal()
 	{
-		PersonalData.playData.freePantama = 30;
+		PersonalData.playData.freePantama = 10;
+		PersonalData.playData.paidPantama = 25;
 		int started = 0, got = 0;
 		GachaManager.Instance.Execute(() => started++, id => got = id);
 		Engine.Run(0.3f);
-		Assert.Equal(0, PersonalData.playData.freePantama);
+		Assert.Equal((0, 5), (PersonalData.playData.freePantama, PersonalData.playData.paidPantama));
 		Assert.True(PersonalData.HasCharacter(2));
 		Assert.Equal(1, started);
 		Assert.NotNull(GameHost.Find("GachaModal"));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using MadLevelManager;
 using Xunit;
 
@@ -31,6 +32,22 @@ public class MadLevelHelperTests : GameTest, IDisposable
 		Assert.True(MadLevelHelper.IsNewReleasedArea(2));
 		StageSelectTests.Complete(11, 11);
 		Assert.False(MadLevelHelper.IsNewReleasedArea(2));
+	}
+
+	// saved under one region's date format, read under another's
+	[Fact]
+	public void TheRewardAndLoginBonusDatesReadBackAfterTheRegionChanges()
+	{
+		var date = new DateTime(2026, 3, 4, 5, 6, 7);
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		MadLevelHelper.UpdateLastReceiveUpdated(1, date);
+		PersonalData.playData.SetLastLoginBonusUpdate(date);
+		CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+		try {
+			Assert.Equal(date, MadLevelHelper.GetLastReceiveUpdated(1));
+			Assert.Equal(date, PersonalData.playData.GetLastLoginBonusUpdate());
+		} finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ public class ModalManagerTests : GameTest
 		Engine.Run(0.3f);
 		Assert.Equal((1, 0), (opened, closed));
 		Assert.NotNull(GameHost.Find("ScreenCover"));
-		Assert.False(group.interactable);
+		Assert.False(group.interactable || TouchController.Instance.isTouchEnable);
 
 		manager.Close(Modal.ModalType.Settings);
 		Engine.Run(0.3f);

@@ -36,8 +36,8 @@ public class PersonalDataTests : GameTest
 {
 	[Theory]
 	[InlineData(-1, true, 4)]
-	[InlineData(-2, false, 3)]
-	public void LoginDayCountCountsAStreakAcrossYesterday(int lastDays, bool streak, int count)
+	[InlineData(-2, false, 1)]
+	public void LoginDayCountCountsAStreakAcrossYesterdayAndRestartsItAfterAGap(int lastDays, bool streak, int count)
 	{
 		var extra = PersonalData.playData.extraCount;
 		extra.successiveLoginDayCount = 3;

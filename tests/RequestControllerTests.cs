@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class RequestControllerTests : GameTest
@@ -14,7 +15,9 @@ public class RequestControllerTests : GameTest
 	[Fact]
 	public void ASecondRequestWhileOneIsAliveIsRefused()
 	{
+		var group = new GameObject("Canvas", typeof(Canvas)).AddComponent<CanvasGroup>();
 		var first = Send(Api.RequestApi.GetServerTime);
+		Assert.False(group.interactable || TouchController.Instance.isTouchEnable);
 		var second = Send(Api.RequestApi.GetServerTime);
 		Assert.True(second.finished);
 		Assert.True(second.error);
@@ -22,6 +25,7 @@ public class RequestControllerTests : GameTest
 		Assert.True(RunUntil(() => first.finished));
 		Assert.False(first.error);
 		Assert.Contains("datetime", first.result);
+		Assert.True(group.interactable && TouchController.Instance.isTouchEnable);
 	}
 
 	[Fact]
@@ -42,6 +46,6 @@ public class RequestControllerTests : GameTest
 		Assert.Equal("etc", Api.SearchFailedLabel(Api.FailedCode.Success));
 		Assert.True(Api.CheckApiFailed(0));
 		Assert.False(Api.CheckApiFailed(7));
-		Assert.Contains("Api Error: Server Maintenance", UnityEngine.Engine.Log);
+		Assert.Contains("Api Error: Server Maintenance", Engine.Log);
 	}
 }

@@ -75,6 +75,9 @@ public class StageSelectTests : GameTest, IDisposable
 		Close();
 		Assert.Equal("10", Find<UILabel>("PantamaLabel").text);
 		Assert.True(Drag);
+		var bonus = LoginBonus.Instance;
+		new GameObject("LoginBonus", typeof(LoginBonus));
+		Assert.Same(bonus, LoginBonus.Instance);
 
 		Server.Now = new DateTime(2020, 1, 5, 23, 59, 0);
 		Engine.Log.Clear();
