@@ -26,7 +26,7 @@ public class BaseObjectSpawner : MonoBehaviour {
     }
 
     protected void Spawn() {
-        instance = Instantiate(prefab) as GameObject;
+        instance = Instantiate(prefab);
         instance.transform.SetParent(transform);
         instance.transform.position = transform.position;
         instance.transform.rotation = transform.rotation;

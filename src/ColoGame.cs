@@ -112,7 +112,7 @@ public class ColoGame : BaseColoGame {
 		}
 		// The prefab must sit under Resources/ColoGame/Stages and carry a ColoStage component, or
 		// the next line throws.
-		GameObject stage = Instantiate(Resources.Load<GameObject>("ColoGame/Stages/" + stageName)) as GameObject;
+		GameObject stage = Instantiate(Resources.Load<GameObject>("ColoGame/Stages/" + stageName));
 		stage.GetComponent<ColoStage>().controller = this;
 		stage.GetComponent<ColoStage>().onStageClear += () =>
 		{
@@ -226,12 +226,12 @@ public class ColoGame : BaseColoGame {
 				//マルパンの部品となる線を生成
 				if (i == 0)
 				{
-					KoropanPart = (GameObject)Instantiate(this.longKoropan3);
+					KoropanPart = Instantiate(this.longKoropan3);
 				}else if (i == mousePoints.Count - 2)
 				{
-					KoropanPart = (GameObject)Instantiate(this.longKoropan1);
+					KoropanPart = Instantiate(this.longKoropan1);
 				} else {
-					KoropanPart = (GameObject)Instantiate(this.longKoropan2);
+					KoropanPart = Instantiate(this.longKoropan2);
 				}
 
 				KoropanPart.transform.Rotate(Vector3.forward, angle);
@@ -271,10 +271,10 @@ public class ColoGame : BaseColoGame {
 			// Single-point taps held 0.5 s or longer give the big piece.
 			if (touchTime >= 0.5f)
 			{
-				result = (GameObject)Instantiate(this.bigKoropan);
+				result = Instantiate(this.bigKoropan);
 				result.GetComponent<MaruPan>().spawn(colopanArea.transform);
 			} else {
-				result = (GameObject)Instantiate(this.smallKoropan);
+				result = Instantiate(this.smallKoropan);
 			}
 		}
 		else
@@ -449,7 +449,7 @@ public class ColoGame : BaseColoGame {
 
 	private GameObject CreateNobiPanPart(GameObject prefab, Vector3 position, float angle, bool isFlip)
 	{
-		GameObject part = (GameObject)Instantiate(prefab);
+		GameObject part = Instantiate(prefab);
 		part.transform.Rotate(Vector3.forward, angle);
 		// 表示だけなので物理は外す
 		Destroy(part.GetComponent<Rigidbody2D>());

@@ -529,8 +529,8 @@ public class ColoPanGenerator : BaseColoPanGenerator {
   /// position when the cursor is clamped.
   /// </summary>
   public void ChangeMaruPanCursor(GameObject _maruPanCursor) {
-    this.maruPanCursor = (GameObject)Instantiate(_maruPanCursor);
-    this.maruPanCursorClone = (GameObject)Instantiate(_maruPanCursor);
+    this.maruPanCursor = Instantiate(_maruPanCursor);
+    this.maruPanCursorClone = Instantiate(_maruPanCursor);
     GameObject.Destroy(maruPanCursor.GetComponent<Rigidbody2D>());
     GameObject.Destroy(maruPanCursor.GetComponent<CircleCollider2D>());
     GameObject.Destroy(maruPanCursorClone.GetComponent<Rigidbody2D>());

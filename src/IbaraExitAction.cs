@@ -37,7 +37,7 @@ public class IbaraExitAction : BaseItemAction {
 		//サウンドエフェクト。
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("8BITRETROFireBlasterDirtyHighEnd");
 		// 死亡時のエフェクト
-		GameObject _deathEffect = Instantiate (this.deathEffect) as GameObject;
+		GameObject _deathEffect = Instantiate (this.deathEffect);
 		Transform tr = _deathEffect.transform;
 		tr.SetParent (target.parent, false);
 		tr.position = target.position;

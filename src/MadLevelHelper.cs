@@ -47,7 +47,7 @@ public class MadLevelHelper
         if(stage <= 0)			
             throw new System.Exception("Invalid stage!! " + stage);
         // Ceiling division by 10: stage 10 gives area 1 and stage 11 gives area 2.
-        return (int)(stage / STAGE_NUM_IN_ONE_AREA + (stage % STAGE_NUM_IN_ONE_AREA > 0 ? 1 : 0));
+        return stage / STAGE_NUM_IN_ONE_AREA + (stage % STAGE_NUM_IN_ONE_AREA > 0 ? 1 : 0);
     }
 
     public static int GetMaxStage() {

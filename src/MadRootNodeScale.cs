@@ -69,7 +69,7 @@ public class MadRootNodeScale : MonoBehaviour {
             } else {
                 // Missing areas are copied from the base panel and given textures for their
                 // number.
-                MadSprite newAreaPanel = Instantiate(baseAreaPanel) as MadSprite;
+                MadSprite newAreaPanel = Instantiate(baseAreaPanel);
 
                 // エリアに応じた名前のテクスチャを設定
                 var area = newAreaPanel.GetComponent<Area>();

@@ -22,7 +22,7 @@ public class MaruPanSpawner : ObjectSpawner {
 			instance.tag = "ClearItem";
 			
 			// ClearItemの場合"Aura"を表示する
-			GameObject aura = Instantiate(Resources.Load<GameObject>(ResourceUtils.CHARACTER_PREFAB_DIR + "Aura/AuraEffect")) as GameObject;
+			GameObject aura = Instantiate(Resources.Load<GameObject>(ResourceUtils.CHARACTER_PREFAB_DIR + "Aura/AuraEffect"));
 			aura.transform.SetParent(instance.transform, false);
 			BaseParentColoPan petit = instance.GetComponent<BaseParentColoPan>();
 			// The old view moves under the aura and the aura becomes viewObj, so the aura now

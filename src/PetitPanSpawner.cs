@@ -24,7 +24,7 @@ public class PetitPanSpawner : ObjectSpawner {
             instance.tag = "ClearItem";
 
             // ClearItemの場合"Aura"を表示する
-            GameObject aura = Instantiate(Resources.Load<GameObject>(ResourceUtils.CHARACTER_PREFAB_DIR + "Aura/AuraEffect")) as GameObject;
+            GameObject aura = Instantiate(Resources.Load<GameObject>(ResourceUtils.CHARACTER_PREFAB_DIR + "Aura/AuraEffect"));
             aura.transform.SetParent(instance.transform, false);
             BaseParentColoPan petit = instance.GetComponent<BaseParentColoPan>();
             // Reparenting without keeping world position keeps the view's local offset under the

@@ -7,7 +7,7 @@ public class ScrollController : MonoBehaviour {
 	private void Start() {
 		// Fills the list with 15 sample items labelled "item:0" to "item:14".
 		for (int i = 0; i < 15; i++) {
-			RectTransform item = Instantiate(this.prefab) as RectTransform;
+			RectTransform item = Instantiate(this.prefab);
 			item.SetParent(transform, false);
 			item.gameObject.SetActive(true);
 			
