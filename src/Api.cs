@@ -209,30 +209,30 @@ public class Api {
     /// </summary>
     public static bool CheckApiFailed(int apiFailed) {
         bool apiSuccess = false;
-        switch (apiFailed) {
-        case 0:
+        switch ((FailedCode)apiFailed) {
+        case FailedCode.Success:
             Debug.Log("Api Success");
             apiSuccess = true;
             break;
-        case 1:
+        case FailedCode.RequestParamIllegal:
             Debug.Log("Api Error: Request Parameter");
             break;
-        case 2:
+        case FailedCode.JsonDecodeFailure:
             Debug.Log("Api Error: JsonDecode Failed");
             break;
-        case 3:
+        case FailedCode.UndefinedUuId:
             Debug.Log("Api Error: uuid Unknown");
             break;
-        case 4:
+        case FailedCode.UnregisteredUserId:
             Debug.Log("Api Error: uuid Unregister");
             break;
-        case 5:
+        case FailedCode.AppVersionUp:
             Debug.Log("Api Error: Appli VersionUp");
             break;
-        case 6:
+        case FailedCode.MasterVersionUp:
             Debug.Log("Api Error: Master VersionUp");
             break;
-        case 7:
+        case FailedCode.ServerMaintenacne:
             Debug.Log("Api Error: Server Maintenance");
             break;
         default:

@@ -161,7 +161,7 @@ public class CharacterSelectScene : BaseScrollView {
             availableCoinSet.SetActive(false);
 
             // Shows how many more coins reach 30; with 12 owned it reads 18.
-            needCoinLabel.text = string.Format("あと{0}こで\nころぱんGET!", 30 - PersonalData.myOwnPantamaNums);
+            needCoinLabel.text = string.Format("あと{0}こで\nころぱんGET!", PersonalData.needPantamaForDrawGacha - PersonalData.myOwnPantamaNums);
         } else {
             unavailableCoinSet.SetActive(false);
             availableCoinSet.SetActive(true);

@@ -58,6 +58,6 @@ public class ClearData
 	//3つ星クリアの場合
 	public bool IsBestRecord ()
 	{
-		return StarCount >= 3;
+		return StarCount >= MadLevelHelper.MAX_STAR_COUNT;
 	}
 }

@@ -41,7 +41,7 @@ public static class ClearReward
 
 	public static int GetPantamaCount (int stage, int starCount, int recordStarCount)
 	{
-		if ((stage < 0) || starCount < 0 || recordStarCount < 0 || starCount > 3) {
+		if ((stage < 0) || starCount < 0 || recordStarCount < 0 || starCount > MadLevelHelper.MAX_STAR_COUNT) {
             throw new UnityException(string.Format("Invalid argments!! stage: {0} starCount: {1} recordStarCount: {2}",
 				                                          stage, starCount, recordStarCount));
 		}

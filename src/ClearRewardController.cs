@@ -111,7 +111,7 @@ public class ClearRewardController : MonoBehaviour
     private void SetLimitLabel()
     {
         System.DateTime lastReceive = MadLevelHelper.GetLastReceiveUpdated(ClearData.instance.Stage);
-        System.TimeSpan timeRemaining = lastReceive.Add(new System.TimeSpan(1, 0, 0)) 
+        System.TimeSpan timeRemaining = lastReceive.Add(new System.TimeSpan(ClearReward.RECEIVE_CONDITION_HOURY, 0, 0)) 
                                         - System.DateTime.Now;
 
         clearRewardLimitLabel.text = string.Format("{0:0}:{1:00}", timeRemaining.Hours, timeRemaining.Minutes);

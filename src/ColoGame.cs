@@ -269,7 +269,7 @@ public class ColoGame : BaseColoGame {
 		}else if(mousePoints.Count >= 1)
 		{
 			// Single-point taps held 0.5 s or longer give the big piece.
-			if (touchTime >= 0.5f)
+			if (touchTime >= MIN_MARUPAN_TIME)
 			{
 				result = Instantiate(this.bigKoropan);
 				result.GetComponent<MaruPan>().spawn(colopanArea.transform);

@@ -43,7 +43,7 @@ public class ColopanGetController : MonoBehaviour
 
     public void SwitchText(CharacterList item = null)
     {
-        int restCount = 30 - PersonalData.myOwnPantamaNums;
+        int restCount = PersonalData.needPantamaForDrawGacha - PersonalData.myOwnPantamaNums;
         colopanGetLabel.text = "ころぱんGET!";
         colopanGetRestLabel.text = string.Format("あと{0}こで\nころぱんGET!!", restCount);
     }

@@ -6,12 +6,12 @@ public class GearItem : BaseStageItem {
 		RIGHT
 	}
 
-	public GearRotate rotate = 0;
+	public GearRotate rotate = GearRotate.LEFT;
 	public float rotateSpeed = 1;
 
 	void Update () {
 		// LEFT turns positive z each frame, RIGHT negative.
-		transform.Rotate (0, 0, (rotate == 0) ? rotateSpeed : -rotateSpeed);  
+		transform.Rotate (0, 0, (rotate == GearRotate.LEFT) ? rotateSpeed : -rotateSpeed);  
 		if(Time.frameCount % 8 == 0) {
 			// Plays the click every 8 frames.
 			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("UIClickDeep", 0.6f);

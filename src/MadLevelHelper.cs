@@ -173,7 +173,7 @@ public class MadLevelHelper
         }
         // 目標値に達したかどうか
         Debug.Log("area: " + area + " startStage: " + startStage + " endStage: " + endStage);
-        Debug.Log((completed/10f) * 100 >= PERCENT_OF_AREA_CLEAR);
+        Debug.Log((completed/((float)STAGE_NUM_IN_ONE_AREA)) * 100 >= PERCENT_OF_AREA_CLEAR);
         return (completed/((float)STAGE_NUM_IN_ONE_AREA)) * 100 >= PERCENT_OF_AREA_CLEAR;
     }
     
@@ -230,13 +230,13 @@ public class MadLevelHelper
         int from = ((area-1)*STAGE_NUM_IN_ONE_AREA+1);
         // The last area may hold fewer than 10 stages. Example: with max stage 23, area 3 is 21 to
         // 23.
-        IEnumerable<int> stages = Enumerable.Range(from, Math.Min(GetMaxStage()-from+1, 10));
+        IEnumerable<int> stages = Enumerable.Range(from, Math.Min(GetMaxStage()-from+1, STAGE_NUM_IN_ONE_AREA));
         return stages;
     }
 
     private static IEnumerable<int> GetAreas() {
         // Same ceiling division as GetArea; for example 23 stages make 3 areas.
-        int maxArea = GetMaxStage()%10==0 ? GetMaxStage()/10: GetMaxStage()/10+1;
+        int maxArea = GetMaxStage()%STAGE_NUM_IN_ONE_AREA==0 ? GetMaxStage()/STAGE_NUM_IN_ONE_AREA: GetMaxStage()/STAGE_NUM_IN_ONE_AREA+1;
         IEnumerable<int> areas = Enumerable.Range(1, maxArea);
         return areas;
     }

@@ -65,7 +65,7 @@ public class MessageController : MonoBehaviour {
 		}
 
 		// ターゲットが同じ場合は何もしない
-		if( currentIndex == 0 && index == 0) return;
+		if( currentIndex == ViewState.IndexLauncher && index == ViewState.IndexLauncher) return;
 		// The same index is not filtered out; the loop then just runs zero times.
 		if( currentIndex == viewStates.Count && index == viewStates.Count) return;
 
@@ -87,7 +87,7 @@ public class MessageController : MonoBehaviour {
 
 	public void CloseView() {
 		// Goes back one step at a time; the launcher is never closed.
-		if (currentIndex <= 0) { return; }
+		if (currentIndex <= ViewState.IndexLauncher) { return; }
 		var from = viewStates[currentIndex];
 		var to = viewStates[currentIndex-1];
 		Invoke(from.CloseMethod, 0);

@@ -21,8 +21,8 @@ public class ShareText : ISwitchText {
             case TextType.GameClear:
                 return string.Format ("{0}でここクリアしたよ～♪\n#ころぱん\n【iOS⇒{1}】\n【And⇒{2}】"
                                         , PersonalData.characterData.characterName
-                                        , "http://goo.gl/wiWlQl"
-                                        , "http://goo.gl/ErFfPn"
+                                        , Config.ShortStoreUrlIos
+                                        , Config.ShortStoreUrlAndroid
                                      );
             case TextType.NewCharacterGet:
                 return "テストしてます。";
