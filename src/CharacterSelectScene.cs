@@ -119,30 +119,30 @@ public class CharacterSelectScene : BaseScrollView {
     /// </summary>
     void SwitchArrowObj(SelectingCharacter target)
     {
-        int minIdOfOwned = -1;
-        int maxIdOfOwned = -1;
+        int minReleasedSortId = -1;
+        int maxReleasedSortId = -1;
 
         foreach (CharacterList c in PersonalData.commonResources.characterList) {
             if (c.releasedFlag == false) {
                 continue;
             }
 
-            if (minIdOfOwned < 0 || c.sortId < minIdOfOwned) {
-                minIdOfOwned = c.sortId;
+            if (minReleasedSortId < 0 || c.sortId < minReleasedSortId) {
+                minReleasedSortId = c.sortId;
             }
 
-            if (maxIdOfOwned < 0 || c.sortId > maxIdOfOwned) {
-                maxIdOfOwned = c.sortId;
+            if (maxReleasedSortId < 0 || c.sortId > maxReleasedSortId) {
+                maxReleasedSortId = c.sortId;
             }
         }
 
-        if (target.sortID - 1 < minIdOfOwned) {
+        if (target.sortID - 1 < minReleasedSortId) {
             prevArrowSet.SetActive(false);
         } else {
             prevArrowSet.SetActive(true);
         }
 
-        if (target.sortID + 1 > maxIdOfOwned) {
+        if (target.sortID + 1 > maxReleasedSortId) {
             nextArrowSet.SetActive(false);
         } else {
             nextArrowSet.SetActive(true);
@@ -241,9 +241,9 @@ public class CharacterSelectScene : BaseScrollView {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("SE_click");
 
         int currentID = uiCenterOnChild.centeredObject.GetComponent<SelectingCharacter>().sortID;
-        SelectingCharacter next = System.Array.Find(uiScrollView.GetComponentsInChildren<SelectingCharacter>(), obj => obj.sortID == currentID - 1);
-        if (next != null) {
-            uiCenterOnChild.CenterOn(next.transform);
+        SelectingCharacter prev = System.Array.Find(uiScrollView.GetComponentsInChildren<SelectingCharacter>(), obj => obj.sortID == currentID - 1);
+        if (prev != null) {
+            uiCenterOnChild.CenterOn(prev.transform);
         }
     }
 

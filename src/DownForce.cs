@@ -31,12 +31,12 @@ public class DownForce : MonoBehaviour {
 		if(!col.gameObject.rigidbody2D)	return;
 		var dir = col.transform.position - center.position;
 		float angle = Vector2.Angle(col.transform.position, center.position);
-		float power = dir.x * xPower;
-		float scaleX = -dir.y * yPower;
-		Vector2 force = new Vector2(power, scaleX);
+		float forceX = dir.x * xPower;
+		float forceY = -dir.y * yPower;
+		Vector2 force = new Vector2(forceX, forceY);
 		// Only the sign of dir.x matters: the fixed power vector is turned 10 degrees when the
 		// target is right of center, else 80.
-		Quaternion rot = Quaternion.AngleAxis(power > 0f ? 10f : 80f, Vector3.forward);
+		Quaternion rot = Quaternion.AngleAxis(forceX > 0f ? 10f : 80f, Vector3.forward);
 		force = rot * new Vector3(xPower, yPower);
 		Debug.Log ("downforce:"+force);
 		col.gameObject.rigidbody2D.AddForce(force);

@@ -75,14 +75,14 @@ public class DrawableChecker : MonoBehaviour {
   /// </summary>
   public bool IsCreatable(Vector2 pos) {
     Collider2D[] hitColliders = GetAllColliders(pos, creatableRadius);
-    bool isDrawable = true;
+    bool isCreatable = true;
     foreach(var col in hitColliders) {
       if(!col.isTrigger || col.tag == "UnDrawableZone") {
-        isDrawable = false;
+        isCreatable = false;
       }
     }
 
-    return (isDrawable);
+    return (isCreatable);
   }
 
   public bool IsCreatable() {

@@ -24,7 +24,7 @@ public class MadLevelHelper
 
     public static void SetStar(int starCount) {
         // Sets flags star_1 up to star_n, capped at MAX_STAR_COUNT; 0 or less sets none.
-        for (int i = 1, isUp = Mathf.Min(MAX_STAR_COUNT, starCount); i <= isUp; i++) {
+        for (int i = 1, lastStar = Mathf.Min(MAX_STAR_COUNT, starCount); i <= lastStar; i++) {
             MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, GetStarName(i), true);
         }
 
@@ -166,8 +166,8 @@ public class MadLevelHelper
         int endStage = area*STAGE_NUM_IN_ONE_AREA; // エリアが終了するステージ数
 
         // ステージごとのクリア状態を調べて、完了しているステージを数える。
-        for (int nextStage = startStage; nextStage <= endStage; nextStage++) {
-            if (MadLevelManager.MadLevelProfile.GetLevelBoolean(MadLevelHelper.GetLevelName(nextStage), ORIGINAL_COMPLETED_KEY)) {
+        for (int stage = startStage; stage <= endStage; stage++) {
+            if (MadLevelManager.MadLevelProfile.GetLevelBoolean(MadLevelHelper.GetLevelName(stage), ORIGINAL_COMPLETED_KEY)) {
                 completed++;
             }
         }

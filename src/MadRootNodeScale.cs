@@ -28,12 +28,12 @@ public class MadRootNodeScale : MonoBehaviour {
     void AdjustRootScale() {
         if (!root || manualWidth <= 0 || manualHeight <= 0) return;
 
-        int newWidht = manualHeight;
+        int newHeight = manualHeight;
         float aspectRatio = (float)(Screen.height * manualWidth) / (float)(Screen.width * manualHeight);
-        if (aspectRatio > 1f) newWidht = (int)(newWidht * aspectRatio);
+        if (aspectRatio > 1f) newHeight = (int)(newHeight * aspectRatio);
 
         if (root.resizeMode != MadRootNode.ResizeMode.FixedSize) root.resizeMode = MadRootNode.ResizeMode.FixedSize;
-        if (root.manualHeight != newWidht) root.manualHeight = newWidht;
+        if (root.manualHeight != newHeight) root.manualHeight = newHeight;
         if (root.maximumHeight < int.MaxValue) root.maximumHeight = int.MaxValue;
     }
     void AdjustAreaPanels() {

@@ -24,19 +24,19 @@ public class MaruPanSpawner : ObjectSpawner {
 			// ClearItemの場合"Aura"を表示する
 			GameObject aura = Instantiate(Resources.Load<GameObject>(ResourceUtils.CHARACTER_PREFAB_DIR + "Aura/AuraEffect"));
 			aura.transform.SetParent(instance.transform, false);
-			BaseParentColoPan petit = instance.GetComponent<BaseParentColoPan>();
+			BaseParentColoPan maru = instance.GetComponent<BaseParentColoPan>();
 			// The old view moves under the aura and the aura becomes viewObj, so the aura now
 			// wraps the character's visuals.
-			petit.viewObj.transform.SetParent(aura.transform, false);
-			petit.viewObj = aura;
+			maru.viewObj.transform.SetParent(aura.transform, false);
+			maru.viewObj = aura;
 
 			// ClearItemに標準コロパンと同じ物理設定をする
 			GameObject original = Resources.Load<GameObject>("ColoGame/Items/Base/ClearItem");
 			Rigidbody2D originalRidgidBody = original.GetComponent<Rigidbody2D>();
-			Rigidbody2D originalBuletPan = instance.GetComponent<Rigidbody2D>();
-			originalBuletPan.mass = originalRidgidBody.mass;
-			originalBuletPan.drag = originalRidgidBody.drag;
-			originalBuletPan.angularDrag = originalRidgidBody.angularDrag;
+			Rigidbody2D instanceRigidBody = instance.GetComponent<Rigidbody2D>();
+			instanceRigidBody.mass = originalRidgidBody.mass;
+			instanceRigidBody.drag = originalRidgidBody.drag;
+			instanceRigidBody.angularDrag = originalRidgidBody.angularDrag;
 			CircleCollider2D buletPanCollider = instance.GetComponent<CircleCollider2D>();
 			buletPanCollider.sharedMaterial = original.GetComponent<CircleCollider2D>().sharedMaterial;
 		}

@@ -155,11 +155,11 @@ public class MessageController : MonoBehaviour {
 
 	public void SetUnreadCount(int unreadCount) {
 		string defaultMessage = "お知らせ一覧を開く";
-		var button = MessageLauncherTransform.Find("Container/Button/Text").gameObject;
+		var buttonText = MessageLauncherTransform.Find("Container/Button/Text").gameObject;
 		if (unreadCount == 0) {
-			button.GetComponent<UnityEngine.UI.Text>().text = defaultMessage;
+			buttonText.GetComponent<UnityEngine.UI.Text>().text = defaultMessage;
 		} else {
-			button.GetComponent<UnityEngine.UI.Text>().text = defaultMessage + " (未読 " + unreadCount + " 件)";
+			buttonText.GetComponent<UnityEngine.UI.Text>().text = defaultMessage + " (未読 " + unreadCount + " 件)";
 		}
 	}
 

@@ -35,10 +35,10 @@ public class PetitPanSpawner : ObjectSpawner {
             // ClearItemに標準コロパンと同じ物理設定をする
             GameObject original = Resources.Load<GameObject>("ColoGame/Items/Base/ClearItem");
             Rigidbody2D originalRidgidBody = original.GetComponent<Rigidbody2D>();
-            Rigidbody2D originalBuletPan = instance.GetComponent<Rigidbody2D>();
-            originalBuletPan.mass = originalRidgidBody.mass;
-            originalBuletPan.drag = originalRidgidBody.drag;
-            originalBuletPan.angularDrag = originalRidgidBody.angularDrag;
+            Rigidbody2D instanceRigidBody = instance.GetComponent<Rigidbody2D>();
+            instanceRigidBody.mass = originalRidgidBody.mass;
+            instanceRigidBody.drag = originalRidgidBody.drag;
+            instanceRigidBody.angularDrag = originalRidgidBody.angularDrag;
             CircleCollider2D buletPanCollider = instance.GetComponent<CircleCollider2D>();
             buletPanCollider.sharedMaterial = original.GetComponent<CircleCollider2D>().sharedMaterial;
         }

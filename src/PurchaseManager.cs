@@ -9,7 +9,7 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
 	public delegate void OnFinished();
 	public OnFinished onFinished = delegate {};
     private bool isTriggered = false;
-    private PrefSys p = new PrefSys();
+    private PrefSys pref = new PrefSys();
 
 
     protected void Start() {
@@ -44,7 +44,7 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
 
     public void ResumePurchase()
     {
-        string receiptString = p.getstring(p.coinReceipt, string.Empty);
+        string receiptString = pref.getstring(pref.coinReceipt, string.Empty);
 
         if (receiptString != string.Empty) {
             isTriggered = true;
@@ -130,7 +130,7 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
                 return;
             }
             PersonalData.playData.paidPantama += item.value;
-            p.delete(p.coinReceipt);
+            pref.delete(pref.coinReceipt);
 
             Utils.ShowSubmitDialog("購入完了", item.SuccessMessage);
 
@@ -138,7 +138,7 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
         }
         else if (PurchaseUtils.IsErrorDeletableReceipt(status))
         {
-            p.delete(p.coinReceipt);
+            pref.delete(pref.coinReceipt);
             Utils.ShowSubmitDialog("受け取り失敗", "すでに受け取り済みの可能性があります");
 		}
 		else
@@ -169,7 +169,7 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
 					{"receipt-hash", GetMD5String(receiptString)}
 				};
 
-            p.putstring(p.coinReceipt, receiptString);
+            pref.putstring(pref.coinReceipt, receiptString);
 
             Binding.OnPurchaseSucceed (receiptString, this.productID);
 			StartCoroutine (ItemBuy (setHash));

@@ -33,10 +33,10 @@ public class ShockWave : MonoBehaviour
 		if (xPower < 0 || yPower < 0)	return;
 		var dir = col.transform.position - center.position;
 		float angle = Vector2.Angle(col.transform.position, center.position);
-		float power = dir.x * xPower;
-		float scaleX = -dir.y * yPower;
-		Vector2 force = new Vector2(power, scaleX);
-		Quaternion rot = Quaternion.AngleAxis(power > 0f ? 10f : 80f, Vector3.forward);
+		float forceX = dir.x * xPower;
+		float forceY = -dir.y * yPower;
+		Vector2 force = new Vector2(forceX, forceY);
+		Quaternion rot = Quaternion.AngleAxis(forceX > 0f ? 10f : 80f, Vector3.forward);
 		// The final force depends only on the powers and the side of the target.
 		force = rot * new Vector3(xPower, yPower);
 		Debug.Log ("downforce:"+force);

@@ -25,20 +25,20 @@ public class ShopController : MonoBehaviour
 
 		for (int i = 0; i < length; i++)
 		{
-			var cnt = NGUITools.AddChild(scrollView.gameObject, itemTemplate);
-			cnt.gameObject.SetActive(true);
+			var item = NGUITools.AddChild(scrollView.gameObject, itemTemplate);
+			item.gameObject.SetActive(true);
 
-			var shopItem = cnt.GetComponent<ShopItem>();
+			var shopItem = item.GetComponent<ShopItem>();
             shopItem.Price = i * 100;
             shopItem.ProductKey = string.Empty;
             shopItem.Quantity = (i * 100) + 300;
 
-			var label = cnt.GetComponentInChildren<UILabel>();
+			var label = item.GetComponentInChildren<UILabel>();
 			label.text = string.Format("パン玉x{0}こ\n{1}円", shopItem.Quantity, shopItem.Price);
 
-			cnt.name = shopItem.Price.ToString();
-			cnt.gameObject.SetActive(true);
-			cnt.transform.localScale = itemScale;
+			item.name = shopItem.Price.ToString();
+			item.gameObject.SetActive(true);
+			item.transform.localScale = itemScale;
 		}
 		grid.Reposition();
 	}

@@ -31,7 +31,7 @@ public class SpringHopAction : BaseItemAction
 		var _rigidBody2d = coloObject.GetRigidBody2D();
 		if (_rigidBody2d) {
 			// Heavier bodies hop lower, e.g. mass 10 gives 18 - 8 = 10.
-			var power = HOP_POWER - _rigidBody2d.mass * COOLING_TIME;
+			var power = HOP_POWER - _rigidBody2d.mass * 0.8f;
             if (this.parentItem.isInertiaEnable)
             {
                 //慣性が残存する場合。
