@@ -96,8 +96,7 @@ public class Api {
         }
 
         public Dictionary<string, object> SendParams() {
-			Dictionary<string, object> data = PostData();
-           return data;
+			return PostData();
 		}
     }
 
@@ -200,8 +199,7 @@ public class Api {
 
     public static string SearchFailedLabel(FailedCode failedCode) {
         // Success has no entry, so it and any unlisted code return "etc".
-        string failedNo = errorLabel.ContainsKey(failedCode) ? errorLabel[failedCode] : "etc";
-        return failedNo;
+        return errorLabel.ContainsKey(failedCode) ? errorLabel[failedCode] : "etc";
     }
 
     /// <summary>

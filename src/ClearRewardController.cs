@@ -47,8 +47,7 @@ public class ClearRewardController : MonoBehaviour
     {
         if (state == RewardState.Got)
         {
-            string starText = string.Empty;
-            clearRewardGotLabel.text = starText.PadLeft(ClearData.instance.StarCount, '★') +
+            clearRewardGotLabel.text = string.Empty.PadLeft(ClearData.instance.StarCount, '★') +
                                     string.Format("クリア報酬\nぱん玉{0}こGET!", ClearData.instance.Pantama);
             clearRewardButton.gameObject.SetActive(false);
             clearRewardLimit.SetActive(false);

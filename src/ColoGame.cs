@@ -388,8 +388,7 @@ public class ColoGame : BaseColoGame {
 			string starName = "star_" + i;
 			MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, starName, true);
 		}
-		var completed = (stars >= 1) ? true : false;
-		if (completed)
+		if (stars >= 1)
 		{
 			MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
 			if (MadLevelHelper.GetCurrentStage() > 0) MadLevelHelper.SetCompleted();

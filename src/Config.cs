@@ -79,9 +79,7 @@ public class Config {
     // ストアURLの階層を作る
     public static string STORE_URL {
         get { 
-            string storeUrl = string.Empty; 
-            storeUrl = "https://play.google.com/store/apps/details?id=com.example.colopan";
-            return storeUrl; 
+            return "https://play.google.com/store/apps/details?id=com.example.colopan";
         }
     }
 

@@ -131,7 +131,7 @@ public class MessageController : MonoBehaviour {
 			// delivered_at is read as Unix seconds in UTC and shown in the device's local time.
 			var dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
 			var date = dateTime.AddSeconds(message.delivered_at).ToLocalTime().ToString("yyyy/M/d H:mm:ss");
-			var read = message.read == 1 ? true : false;
+			var read = message.read == 1;
 
 			RectTransform messageListNode = Instantiate(MessageListNodePrefab);
 			
@@ -220,8 +220,7 @@ public class MessageController : MonoBehaviour {
 		FelloPush fello = GameObject.Find("FelloPush").GetComponent<FelloPush>();
 		fello.MarkMessagesRead(new List<string>{message_id});
 		Message message = fello.GetMessage(message_id);
-		var currentMessageId = message.message_id;
-		OpenViewForDetail(currentMessageId);
+		OpenViewForDetail(message.message_id);
 	}
 
 	public void onUpdateMessages() {

@@ -116,8 +116,7 @@ public class ModalManager : SingletonMonoBehaviour<ModalManager> {
 			parent = CreateParent(parentLayerName);
 		}
 		
-		var modal = AddModal(parent, newModal, newModal.name);
-		return modal;
+		return AddModal(parent, newModal, newModal.name);
 	}
 	
 	/// <summary>親レイヤーの作成</summary>

@@ -60,8 +60,7 @@ public class PersonalData {
 	
 	public static PurchaseList GetPurchaseListForId(int id)
 	{
-		var data = commonResources.purchaseList.Find(find => find.id == id);
-		return data;
+		return commonResources.purchaseList.Find(find => find.id == id);
 	}
 
 	public static CommonResources commonResources {
@@ -87,10 +86,7 @@ public class PersonalData {
 			// Made once and kept in playData, so later reads give back the same id.
 			if(playData.UUID == null)
 			{
-				Guid guid = Guid.NewGuid();
-				string uuidFromGuid = guid.ToString();
-
-				playData.UUID = uuidFromGuid;
+				playData.UUID = Guid.NewGuid().ToString();
 			}
 			Debug.Log("UUID:" + playData.UUID);
 			return playData.UUID;
@@ -103,8 +99,7 @@ public class PersonalData {
 			{
 				// Hashed from UUID plus the salt, so UUID must be read first; if playData.UUID is
 				// still null the hash covers the salt alone.
-				string userHash = string.Format("{0}", Utils.Md5(playData.UUID + Config.SECURITY_SALT));
-				playData.UserHash = userHash;
+				playData.UserHash = string.Format("{0}", Utils.Md5(playData.UUID + Config.SECURITY_SALT));
 				Debug.Log("userHash created");
 			}
 			
@@ -176,9 +171,7 @@ public class PersonalData {
     
 	public static AtlasList GetAtlasListFromId(int id)
 	{
-		var data = commonResources.atlasList.Find(find => find.atlasID == id);
-		
-		return data;
+		return commonResources.atlasList.Find(find => find.atlasID == id);
 	}
 	
 	//無料パンダマ消費
@@ -202,9 +195,7 @@ public class PersonalData {
 
 	public CharacterList GetCharaDataFromId(int id)
 	{
-		var data = commonResources.characterList.Find(find => find.id == id);
-		
-		return data;
+		return commonResources.characterList.Find(find => find.id == id);
 	}
 
 	#region Settings

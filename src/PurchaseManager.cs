@@ -109,12 +109,9 @@ public class PurchaseManager : SingletonDontDestroyOnLoadMonoBehaviour<PurchaseM
 
     private string GetProductID(string receiptData)
     {
-        string productID = string.Empty;
         Dictionary<string, object> receiptDic = Utils.JsonStringToDictionary(receiptData);
         receiptDic = Utils.JsonStringToDictionary(receiptDic["purchaseInfo"].ToString());
-        productID = receiptDic["productId"].ToString();
-
-        return productID;
+        return receiptDic["productId"].ToString();
     }
 
     private void ProvideItem(ResponseShopPaymentData res)

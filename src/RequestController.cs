@@ -63,9 +63,7 @@ public class RequestController : MonoBehaviour
 
         RequestController requestController = MakeRequestController();
 
-        Api.ApiBase apiBase = Api.Factory(apiKey);
-
-        requestController.api = apiBase;
+        requestController.api = Api.Factory(apiKey);
 
         return requestController;
     }
@@ -224,8 +222,7 @@ public class RequestController : MonoBehaviour
     //受け取ったパラメータをDictionaryに変換
     private Dictionary<string, object> ResultParam(string resulText)
     {
-        var resultJsonD = Conversion.Json.Decode(resulText);
-        var backData = (Dictionary<string, object>)resultJsonD;
+        var backData = (Dictionary<string, object>)Conversion.Json.Decode(resulText);
         Debug.Log("ResultParam -> jsonDecode: " + backData);
         return backData;
     }

@@ -11,6 +11,6 @@ public class ResponseUserInfoData
 	//広告機能を使っていいかどうか
 	public bool IsAdvertisement ()
 	{
-		return advertisement > 0 ? true : false;
+		return advertisement > 0;
 	}
 }
