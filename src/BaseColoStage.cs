@@ -14,7 +14,7 @@ public class BaseColoStage : MonoBehaviour {
     // クリアゾーン
     List<BaseClearZone> ClearZones = new List<BaseClearZone>();
     /// <summary>
-    /// Set true when counting begins; nothing shown here sets it back to false.
+    /// Set true when counting begins; nothing sets it back to false.
     /// </summary>
     public bool isSwitching;
 

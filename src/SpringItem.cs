@@ -5,7 +5,7 @@ public class SpringItem : BaseStageItem {
     public UnityEngine.UI.Image readyImage;
     public UnityEngine.UI.Image zoomImage;
     /// <summary>
-    /// Found in Start; the sizes below are kept here but not applied in this file.
+    /// Found in Start; the sizes below are kept but never applied.
     /// </summary>
     UnityEngine.BoxCollider2D collider;
 

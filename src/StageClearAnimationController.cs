@@ -15,8 +15,7 @@ public class StageClearAnimationController : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Starts the star result animation once the clear animation ends, presumably from an animation
-    /// event.
+    /// Starts the star result animation once the clear animation ends, from an animation event.
     /// </summary>
     public void OnEndAnimation () {
         resultStarAnimation.SetActive(true);

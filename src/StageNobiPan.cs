@@ -12,7 +12,7 @@ public class StageNobiPan : BaseStageItem
     //長パンを描く
     void DrawNobiPan() {
 
-        // The loop has no body and DrawNobiPan is never called in this file.
+        // The loop has no body and DrawNobiPan is never called.
         foreach (Transform t in this.transform) {
         }
     }

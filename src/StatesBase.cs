@@ -4,7 +4,7 @@
 public abstract class StatesBase
 {
     /// <summary>
-    /// Not read by any of the states that are shown.
+    /// Not read by any state.
     /// </summary>
     protected string uses;
     public abstract string BGMName { get; }
